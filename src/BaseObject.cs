@@ -1,0 +1,5 @@
+public class BaseObject
+{
+	public long _idx;
+	public int _designId;
+}

@@ -1,0 +1,9 @@
+public class Define
+{
+	public enum PopupAnimation
+	{
+		None,
+		Open,
+		Close,
+	}
+}

@@ -1,0 +1,6 @@
+// A character grade's NGUI colour prefix (Table/CharacterGrade).
+public class DesignCharacterGrade
+{
+	public int _grade;
+	public string _nameLabel;
+}

@@ -1,0 +1,4 @@
+// A skill's table row (no member is used here).
+public class DesignSkill
+{
+}

@@ -1,0 +1,5 @@
+public class GachaCharacterParamInput
+{
+	public int _gachaId;
+	public bool _isFree;
+}

@@ -1,0 +1,4 @@
+public class GetGatchaBuyCountData
+{
+	public int _buyCount;
+}

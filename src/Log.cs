@@ -1,0 +1,7 @@
+public static class Log
+{
+	public static void Normal(string message)
+	{
+		UnityEngine.Debug.Log(message);
+	}
+}

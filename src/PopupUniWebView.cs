@@ -1,0 +1,17 @@
+public class PopupUniWebView : PopupBase
+{
+	public void InitPopup(string link, object param)
+	{
+		UniWebView webView = gameObject.GetComponent<UniWebView>();
+		webView.Load(link);
+		webView.Show();
+	}
+
+	public override void Message(UIButton btn)
+	{
+		if (btn.gameObject.name.Equals("Close"))
+		{
+			PopupManager.Instance.Close(gameObject);
+		}
+	}
+}

@@ -1,0 +1,5 @@
+public class RequestChooseParamInput
+{
+	public long _storageIdx;
+	public long _characterIdx;
+}

@@ -1,0 +1,115 @@
+// Stand-in for NGUI: widgets, buttons with click delegates, panels, scroll views, grids.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+    public int depth { get; set; }
+}
+
+public class UILabel : UIWidget
+{
+    public string text { get; set; } = "";
+}
+
+public class UISprite : UIWidget
+{
+    public string spriteName { get; set; }
+}
+
+public class UITexture : UIWidget
+{
+    public Texture mainTexture { get; set; }
+}
+
+public class UIButton : MonoBehaviour
+{
+    public static UIButton current;
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+    public bool isEnabled { get; set; } = true;
+
+    // Reached by SendMessage("OnClick").
+    void OnClick()
+    {
+        if (!isEnabled) return;
+        UIButton previous = current;
+        current = this;
+        EventDelegate.Execute(onClick);
+        current = previous;
+    }
+}
+
+public class EventDelegate
+{
+    public delegate void Callback();
+
+    internal readonly Callback _callback;
+
+    public EventDelegate(Callback call) { _callback = call; }
+
+    public bool Execute()
+    {
+        if (_callback == null) return false;
+        _callback();
+        return true;
+    }
+
+    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
+    {
+        list.Clear();
+        return Add(list, callback);
+    }
+
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+    {
+        var d = new EventDelegate(callback);
+        list.Add(d);
+        return d;
+    }
+
+    public static void Execute(List<EventDelegate> list)
+    {
+        if (list == null) return;
+        foreach (EventDelegate d in list.ToArray()) d.Execute();
+    }
+}
+
+public class UIPanel : MonoBehaviour
+{
+    public int depth { get; set; }
+}
+
+public class UIScrollView : MonoBehaviour
+{
+    public UIPanel panel => GetComponent<UIPanel>();
+
+    // Content back to the top.
+    public void ResetPosition()
+    {
+        foreach (Transform t in transform) t.localPosition = Vector3.zero;
+    }
+}
+
+public class UIGrid : MonoBehaviour
+{
+    public float cellWidth = 200f, cellHeight = 200f;
+    public int maxPerLine;
+
+    // Active children in rows of maxPerLine (0 = one row).
+    public void Reposition()
+    {
+        int i = 0;
+        foreach (Transform t in transform)
+        {
+            if (!t.gameObject.activeSelf) continue;
+            int col = maxPerLine > 0 ? i % maxPerLine : i, row = maxPerLine > 0 ? i / maxPerLine : 0;
+            t.localPosition = new Vector3(col * cellWidth, -row * cellHeight, 0f);
+            i++;
+        }
+    }
+}
+
+public static class NGUITools
+{
+    public static GameObject AddChild(GameObject parent, GameObject prefab) => Object.Instantiate(prefab, parent?.transform);
+}

@@ -1,0 +1,53 @@
+// Stand-in for the Spine runtime and spine-unity: an animation state with tracks, and the skeleton component.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Spine
+{
+    public class TrackEntry
+    {
+        public readonly string animationName;
+        public readonly bool loop;
+
+        internal TrackEntry(string animationName, bool loop)
+        {
+            this.animationName = animationName;
+            this.loop = loop;
+        }
+    }
+
+    public class AnimationState
+    {
+        public delegate void TrackEntryDelegate(TrackEntry trackEntry);
+
+        public event TrackEntryDelegate Complete;
+
+        readonly SortedDictionary<int, TrackEntry> _tracks = new SortedDictionary<int, TrackEntry>();
+
+        public void ClearTrack(int trackIndex) => _tracks.Remove(trackIndex);
+
+        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) => _tracks[trackIndex] = new TrackEntry(animationName, loop);
+
+        // Missing art: each animation completes on the next update; a non-looping one then ends.
+        public void Update(float delta)
+        {
+            foreach (var kv in _tracks.ToArray())
+            {
+                if (!_tracks.TryGetValue(kv.Key, out TrackEntry e) || e != kv.Value) continue;
+                if (!e.loop) _tracks.Remove(kv.Key);
+                Complete?.Invoke(e);
+            }
+        }
+    }
+}
+
+namespace Spine.Unity
+{
+    public class SkeletonAnimation : UnityEngine.MonoBehaviour
+    {
+        // Not copied by Instantiate: each copy gets its own.
+        [System.NonSerialized] public Spine.AnimationState state = new Spine.AnimationState();
+
+        void Update() => state.Update(UnityEngine.Time.deltaTime);
+    }
+}

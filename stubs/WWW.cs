@@ -1,0 +1,64 @@
+// Stand-in for Unity's WWW: a real HTTP GET or POST running in the background, polled from the main thread.
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWW : IDisposable
+    {
+        static readonly HttpClient _client = new HttpClient(new HttpClientHandler { UseProxy = false });
+        readonly CancellationTokenSource _cancel = new CancellationTokenSource();
+        byte[] _bytes = new byte[0];
+        string _error;
+        volatile bool _done;
+
+        public WWW(string url) : this(url, null, null) { }
+
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        {
+            var req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+            if (postData != null) req.Content = new ByteArrayContent(postData);
+            if (headers != null)
+                foreach (var h in headers)
+                    if (!req.Headers.TryAddWithoutValidation(h.Key, h.Value)) req.Content?.Headers.TryAddWithoutValidation(h.Key, h.Value);
+            Task.Run(() => Send(req));
+        }
+
+        async Task Send(HttpRequestMessage req)
+        {
+            try
+            {
+                using HttpResponseMessage res = await _client.SendAsync(req, _cancel.Token);
+                byte[] b = await res.Content.ReadAsByteArrayAsync(_cancel.Token);
+                if (!res.IsSuccessStatusCode) _error = (int)res.StatusCode + " " + res.ReasonPhrase;
+                _bytes = b;
+            }
+            catch (Exception e)
+            {
+                _error = e.Message;
+            }
+            _done = true;
+        }
+
+        public bool isDone => _done;
+        public string error => _done ? _error : null;
+        public byte[] bytes => _done ? _bytes : new byte[0];
+        public string text => Encoding.UTF8.GetString(bytes);
+
+        public Texture2D texture
+        {
+            get
+            {
+                var t = new Texture2D(2, 2, TextureFormat.RGBA32, false);
+                t.LoadImage(bytes);
+                return t;
+            }
+        }
+
+        public void Dispose() => _cancel.Cancel();
+    }
+}
