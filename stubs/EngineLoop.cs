@@ -12,7 +12,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> _roots = new List<GameObject>();
         internal static readonly List<Object> _pendingDestroy = new List<Object>();
         internal static readonly List<(MonoBehaviour target, MethodInfo method, float due)> _invokes = new List<(MonoBehaviour, MethodInfo, float)>();
-        internal static int _stepsStarted, _stepsEnded;
+        internal static int _stepsStarted;
         static readonly Dictionary<(Type, string, int), MethodInfo> _methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         // Every Debug.Log line since the last Reset.
@@ -45,7 +45,6 @@ namespace UnityEngine
                 _pendingDestroy.Clear();
                 foreach (Object o in p) Kill(o);
             }
-            _stepsEnded++;
         }
 
         // Back to an empty engine: no objects, time, prefs, invokes, log, scene or service state.
@@ -59,7 +58,7 @@ namespace UnityEngine
             _invokes.Clear();
             lock (Log) Log.Clear();
             Time.time = Time.deltaTime = 0;
-            _stepsStarted = _stepsEnded = 0;
+            _stepsStarted = 0;
             PlayerPrefs.DeleteAll();
             SceneManager._active = "";
             Application.Reset();

@@ -307,14 +307,14 @@ namespace UnityEngine
     {
         int _playedAt = -1;
 
-        // Missing art: every clip ends when the next frame step ends.
+        // Missing art: every clip ends when the next frame step starts.
         public bool Play(string animation)
         {
             _playedAt = EngineLoop._stepsStarted;
             return true;
         }
 
-        public bool isPlaying => _playedAt >= 0 && EngineLoop._stepsEnded <= _playedAt;
+        public bool isPlaying => _playedAt >= 0 && EngineLoop._stepsStarted <= _playedAt;
     }
 
     public class AudioClip : Object { }

@@ -41,7 +41,7 @@ public abstract class EngineTest : IDisposable
 
 	protected static void Run(float seconds)
 	{
-		for (float time = 0f; time < seconds; time += 0.1f)
+		for (int frame = (int)Math.Round(seconds / 0.1f); frame > 0; --frame)
 		{
 			EngineLoop.Step(0.1f);
 		}
