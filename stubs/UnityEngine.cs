@@ -310,6 +310,7 @@ namespace UnityEngine
         // Missing art: every clip ends when the next frame step starts.
         public bool Play(string animation)
         {
+            Debug.Log("Animation.Play " + animation);
             _playedAt = EngineLoop._stepsStarted;
             return true;
         }
