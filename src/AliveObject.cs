@@ -633,7 +633,7 @@ public abstract class AliveObject : BaseObject
 
                 // Protection buffs also end when their absorb value reaches 0, even if time
                 // remains. decreaseBuffValue is what drains that value.
-                if (buff._type == FightFunctionBuff.eType.protection || buff._type == FightFunctionBuff.eType.protection_count)
+                else if (buff._type == FightFunctionBuff.eType.protection || buff._type == FightFunctionBuff.eType.protection_count)
                 {
                     if (buff._value1 <= 0.0M)
                     {
