@@ -234,13 +234,13 @@ public class CharacterPopupTests : EngineTest
 		Assert.NotNull(Open<PopupCharacterGetFx>(Type.CharacterGetFx));
 		Run(0.5f);
 		Assert.Null(Open<PopupCharacterGetFx>(Type.CharacterGetFx));
-		Assert.Single(popup.GetComponentsInChildren<AnimationSequence>(true));
+		Assert.Single(EngineLoop.Log, "Animation.Play Ani_CharacterGachaResult_1");
 		Click(popup, "Close");
 		Assert.Equal(1, ten._openCount);
 		PopupCharacterGet next = Open<PopupCharacterGet>(Type.CharacterGet);
 		Assert.Equal("[ff5050]" + S(945002) + "[-]", Label(next, "Label"));
 		Run(0.5f);
-		Assert.Single(next.GetComponentsInChildren<AnimationSequence>(true));
+		Assert.Single(EngineLoop.Log, "Animation.Play Ani_MonsterGachaResult");
 		Click(next, "Close");
 		Run(0.1f);
 		Assert.Equal(2, ten._openCount);
@@ -254,7 +254,7 @@ public class CharacterPopupTests : EngineTest
 		popup.InitPopup(new List<BaseObject> { new Monster { _idx = 2, _designId = 5001 } }, false);
 		Assert.Null(Open<PopupCharacterGetFx>(Type.CharacterGetFx));
 		Run(0.4f);
-		Assert.Single(popup.GetComponentsInChildren<AnimationSequence>(true));
+		Assert.Single(EngineLoop.Log, "Animation.Play Ani_MonsterGachaResult");
 		Click(popup, "Close");
 		Assert.Null(Open<PopupCharacterGet>(Type.CharacterGet));
 	}
