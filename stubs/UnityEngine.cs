@@ -306,15 +306,18 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         int _playedAt = -1;
+        string _clip;
 
         // Missing art: every clip ends when the next frame step ends.
         public bool Play(string animation)
         {
+            _clip = animation;
             _playedAt = EngineLoop._stepsStarted;
             return true;
         }
 
         public bool isPlaying => _playedAt >= 0 && EngineLoop._stepsEnded <= _playedAt;
+        public bool IsPlaying(string name) => isPlaying && _clip == name;
     }
 
     public class AudioClip : Object { }
