@@ -23,11 +23,6 @@ public class CameraShaking : MonoBehaviour
 		_power = power;
 	}
 
-	public bool IsShaking()
-	{
-		return _time > 0f;
-	}
-
 	private void Update()
 	{
 		if (_time <= 0f)

@@ -6,7 +6,7 @@ using System.Net;
 using System.Text;
 using System.Threading.Tasks;
 
-public class GameServer : IDisposable
+public class GameServer
 {
     public class Request
     {
@@ -39,12 +39,6 @@ public class GameServer : IDisposable
     public void Stop()
     {
         if (_listener.IsListening) _listener.Stop();
-    }
-
-    public void Dispose()
-    {
-        Stop();
-        _listener.Close();
     }
 
     async Task Serve()

@@ -152,8 +152,6 @@ namespace UnityEngine
             return default;
         }
 
-        public Component GetComponent(Type type) => _components.Find(type.IsInstanceOfType);
-
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component AddComponent(Type type)
@@ -178,12 +176,6 @@ namespace UnityEngine
                 if (c is T t) l.Add(t);
             foreach (Transform ch in _transform._children)
                 if (all || ch.gameObject._activeSelf) ch.gameObject.Collect(l, all);
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            T[] a = GetComponentsInChildren<T>(false);
-            return a.Length > 0 ? a[0] : default;
         }
 
         // Calls the named method on every component having it.
@@ -225,8 +217,6 @@ namespace UnityEngine
             if (m == null) Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called.");
             else EngineLoop._invokes.Add((this, m, Time.time + time));
         }
-
-        public void CancelInvoke() => EngineLoop._invokes.RemoveAll(i => ReferenceEquals(i.target, this));
     }
 
     public class Transform : Component, IEnumerable
@@ -274,8 +264,6 @@ namespace UnityEngine
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-        public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public override string ToString() => "(" + x + ", " + y + ", " + z + ")";
     }
 
     public struct Color
@@ -283,7 +271,6 @@ namespace UnityEngine
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color white => new Color(1, 1, 1);
-        public static Color black => new Color(0, 0, 0);
     }
 
     public sealed class Camera : Behaviour
@@ -382,7 +369,6 @@ namespace UnityEngine
     public class Debug
     {
         public static void Log(object message) => EngineLoop.Write(message);
-        public static void LogWarning(object message) => EngineLoop.Write(message);
         public static void LogError(object message) => EngineLoop.Write(message);
     }
 
@@ -395,10 +381,7 @@ namespace UnityEngine
         public static void SetString(string key, string value) => _values[key] = value;
         public static int GetInt(string key, int defaultValue = 0) => _values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         public static void SetInt(string key, int value) => _values[key] = value;
-        public static bool HasKey(string key) => _values.ContainsKey(key);
-        public static void DeleteKey(string key) => _values.Remove(key);
         public static void DeleteAll() => _values.Clear();
-        public static void Save() { }
     }
 
     // Public fields only, as Unity writes them.

@@ -3,15 +3,13 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient _client = new HttpClient(new HttpClientHandler { UseProxy = false });
-        readonly CancellationTokenSource _cancel = new CancellationTokenSource();
         byte[] _bytes = new byte[0];
         string _error;
         volatile bool _done;
@@ -32,8 +30,8 @@ namespace UnityEngine
         {
             try
             {
-                using HttpResponseMessage res = await _client.SendAsync(req, _cancel.Token);
-                byte[] b = await res.Content.ReadAsByteArrayAsync(_cancel.Token);
+                using HttpResponseMessage res = await _client.SendAsync(req);
+                byte[] b = await res.Content.ReadAsByteArrayAsync();
                 if (!res.IsSuccessStatusCode) _error = (int)res.StatusCode + " " + res.ReasonPhrase;
                 _bytes = b;
             }
@@ -58,7 +56,5 @@ namespace UnityEngine
                 return t;
             }
         }
-
-        public void Dispose() => _cancel.Cancel();
     }
 }

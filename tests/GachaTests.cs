@@ -305,7 +305,7 @@ public class GachaTests : EngineTest
 		Assert.Equal("resourceicon-gem", p.transform.Find("Onemore/ButtonImg/Icon").GetComponent<UISprite>().spriteName);
 		Assert.Contains("Animation.Play Ani_CharacterGachaResult_3", EngineLoop.Log);
 		Run(0.1f);
-		Assert.True(GatchaScene._shaking.IsShaking());
+		Assert.NotEqual(0f, Camera.main.transform.localPosition.x);
 		Click(p, "Onemore");
 		Click(p, "Onemore");
 		RunUntil(() => _server.Posts.Count == 1);
@@ -334,7 +334,7 @@ public class GachaTests : EngineTest
 		Assert.Equal(gacha == 1 ? "1,000" : G(gacha)._price.ToString(), Label(p, "Onemore/Cost"));
 		Assert.Equal(gacha == 1 ? "resourceicon-gold" : "resourceicon-gem", p.transform.Find("Onemore/ButtonImg/Icon").GetComponent<UISprite>().spriteName);
 		Run(0.1f);
-		Assert.Equal(character == 1004, GatchaScene._shaking.IsShaking());
+		Assert.Equal(character == 1004, Camera.main.transform.localPosition.x != 0f);
 		Click(p, "Onemore");
 		Assert.Equal(msg == 60945 ? S(msg) : null, Msg(InstanceMsg.Position.Top));
 		Assert.Equal(msg == 52740 ? S(msg) : null, Msg(InstanceMsg.Position.Center));
