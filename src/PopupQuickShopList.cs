@@ -10,12 +10,4 @@ public class PopupQuickShopList : PopupBase
 		PopupQuickShopList popup = PopupManager.Instance.Show<PopupQuickShopList>(PopupManager.PopupType.QuickShopList, Define.PopupAnimation.Open, true);
 		popup._type = type;
 	}
-
-	public override void Message(UIButton btn)
-	{
-		if (btn.gameObject.name.Equals("Close"))
-		{
-			PopupManager.Instance.Close(gameObject);
-		}
-	}
 }

@@ -20,12 +20,4 @@ public class PopupShop : PopupBase
 			transform.Find(each.ToString()).gameObject.SetActive(each == tab);
 		}
 	}
-
-	public override void Message(UIButton btn)
-	{
-		if (btn.gameObject.name.Equals("Close"))
-		{
-			PopupManager.Instance.Close(gameObject);
-		}
-	}
 }

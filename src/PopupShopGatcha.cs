@@ -7,12 +7,4 @@ public class PopupShopGatcha : PopupBase
 	{
 		transform.Find("Offer").GetComponent<CompCharacterGacha>().InitData(data);
 	}
-
-	public override void Message(UIButton btn)
-	{
-		if (btn.gameObject.name.Equals("Close"))
-		{
-			PopupManager.Instance.Close(gameObject);
-		}
-	}
 }

@@ -6,12 +6,4 @@ public class PopupUniWebView : PopupBase
 		webView.Load(link);
 		webView.Show();
 	}
-
-	public override void Message(UIButton btn)
-	{
-		if (btn.gameObject.name.Equals("Close"))
-		{
-			PopupManager.Instance.Close(gameObject);
-		}
-	}
 }
