@@ -16,6 +16,7 @@ public class CompCharacterGatchaButton : UnityEngine.MonoBehaviour
 
 	private void Update()
 	{
+		this.UpdateState();
 	}
 
 	/// <summary>
@@ -129,8 +130,6 @@ public class CompCharacterGatchaButton : UnityEngine.MonoBehaviour
 		if (this._freeGachaCoolTime > 0f)
 		{
 			this._costLabel.text = string.Format("{0:N0}", this._data._price);
-			// Unlike CompCharacterGacha this is only called from InitData, since Update is empty,
-			// so the countdown is not advanced each frame.
 			this._freeGachaCoolTime -= UnityEngine.Time.deltaTime;
 			if (this._freeGachaCoolTime < 0f)
 			{

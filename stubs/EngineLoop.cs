@@ -12,7 +12,6 @@ namespace UnityEngine
         internal static readonly List<GameObject> _roots = new List<GameObject>();
         internal static readonly List<Object> _pendingDestroy = new List<Object>();
         internal static readonly List<(MonoBehaviour target, MethodInfo method, float due)> _invokes = new List<(MonoBehaviour, MethodInfo, float)>();
-        internal static int _stepsStarted;
         static readonly Dictionary<(Type, string, int), MethodInfo> _methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         // Every Debug.Log line since the last Reset.
@@ -21,7 +20,6 @@ namespace UnityEngine
         // One frame: Start, Update, due Invokes, LateUpdate, then pending destroys.
         public static void Step(float seconds)
         {
-            _stepsStarted++;
             Time.deltaTime = seconds;
             Time.time += seconds;
             var live = new List<MonoBehaviour>();
@@ -58,11 +56,11 @@ namespace UnityEngine
             _invokes.Clear();
             lock (Log) Log.Clear();
             Time.time = Time.deltaTime = 0;
-            _stepsStarted = 0;
             PlayerPrefs.DeleteAll();
             SceneManager._active = "";
             Application.Reset();
             UniAndroidPermission._granted.Clear();
+            UniAndroidPermission._allowRequest = true;
             UIButton.current = null;
         }
 

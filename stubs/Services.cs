@@ -36,10 +36,12 @@ public enum AndroidPermission
     READ_EXTERNAL_STORAGE,
 }
 
-// A device: the host sets _granted; a request grants and answers onAllow.
+// A device: the host sets _granted, and _allowRequest for how the user answers a request
+// (granted and onAllow by default; refused: nothing granted and onDeny).
 public class UniAndroidPermission : MonoBehaviour
 {
     public static HashSet<AndroidPermission> _granted = new HashSet<AndroidPermission>();
+    public static bool _allowRequest = true;
 
     public static bool IsPermitted(AndroidPermission permission)
     {
@@ -50,6 +52,11 @@ public class UniAndroidPermission : MonoBehaviour
     public static void RequestPremission(AndroidPermission permission, Action onAllow, Action onDeny)
     {
         Debug.Log("UniAndroidPermission.RequestPremission " + permission);
+        if (!_allowRequest)
+        {
+            onDeny?.Invoke();
+            return;
+        }
         _granted.Add(permission);
         onAllow?.Invoke();
     }

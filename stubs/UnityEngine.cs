@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine core: objects, components, transforms, value types, time, prefs, JSON.
+// Stand-in for the Unity engine core: objects, components, transforms, value types, time, prefs, JSON;
+// animation clips are blank placeholders of one second.
 using System;
 using System.Buffers.Binary;
 using System.Collections;
@@ -292,17 +293,17 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        int _playedAt = -1;
+        float _endTime = -1f;
 
-        // Missing art: every clip ends when the next frame step starts.
+        // Missing art: every clip is a blank placeholder that plays for one second of engine time.
         public bool Play(string animation)
         {
             Debug.Log("Animation.Play " + animation);
-            _playedAt = EngineLoop._stepsStarted;
+            _endTime = Time.time + 1f;
             return true;
         }
 
-        public bool isPlaying => _playedAt >= 0 && EngineLoop._stepsStarted <= _playedAt;
+        public bool isPlaying => Time.time < _endTime;
     }
 
     public class AudioClip : Object { }

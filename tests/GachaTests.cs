@@ -178,6 +178,16 @@ public class GachaTests : EngineTest
 		Assert.Null(b.GetData());
 	}
 
+	[Fact]
+	public void ButtonTurnsToFreeTextWhenTheCooldownEnds()
+	{
+		Used(1, 86400 - 2);
+		Component b = Button(1);
+		Assert.Equal("1,000", Label(b, "Cost/Label"));
+		Run(3);
+		Assert.Equal(S(60018), Label(b, "Cost/Label"));
+	}
+
 	[Theory]
 	[InlineData(1, -1, -1, "Free", "gold", null)]
 	[InlineData(1, -1, 0, "1,000", "gold", null)]

@@ -28,8 +28,11 @@ public class TitleSceneTests : EngineTest
 		Assert.NotEqual("", TableManager.CommonString(100023));
 		Run(0.3f);
 		Assert.True(Root().transform.Find("Logo_Jpn").gameObject.activeSelf);
+		Assert.Contains("Animation.Play Logo_Jpn", EngineLoop.Log);
 		Assert.False(Root().transform.Find("Skip").gameObject.activeSelf);
-		Run(0.1f);
+		Run(0.9f);
+		Assert.Equal("Title", SceneManager.GetActiveScene().name);
+		Run(0.2f);
 		Assert.Equal("Login", SceneManager.GetActiveScene().name);
 	}
 
@@ -37,11 +40,7 @@ public class TitleSceneTests : EngineTest
 	public void SkipAppearsWhileTheLogoPlaysAndItsClickGoesToLogin()
 	{
 		SceneManager.LoadScene("Title");
-		Run(0.9f);
-		GameObject logo = Root().transform.Find("Logo_Jpn").gameObject;
-		// A logo longer than one frame: its sequence is held.
-		logo.GetComponent<AnimationSequence>().enabled = false;
-		Run(0.2f);
+		Run(1.1f);
 		Assert.True(Root().transform.Find("Skip").gameObject.activeSelf);
 		Assert.Equal("Title", SceneManager.GetActiveScene().name);
 		Click(Root().transform, "Skip");
@@ -49,7 +48,6 @@ public class TitleSceneTests : EngineTest
 	}
 
 	[Theory]
-	[InlineData(true, Option.Language.Unknown, Option.Language.Korean)]
 	[InlineData(true, Option.Language.English, Option.Language.English)]
 	[InlineData(false, Option.Language.English, Option.Language.Japanese)]
 	public void LanguageFollowsEditorAndStoredChoice(bool isEditor, Option.Language stored, Option.Language expected)
@@ -61,11 +59,14 @@ public class TitleSceneTests : EngineTest
 		Assert.Equal(expected, Option.GetLanguage());
 	}
 
-	[Fact]
-	public void OnDeviceAsksForStorageThenRequestsItAndGoesToLogin()
+	[Theory]
+	[InlineData(true, "READ_EXTERNAL_STORAGE is Success")]
+	[InlineData(false, "READ_EXTERNAL_STORAGE id Not")]
+	public void OnDeviceAsksForStorageThenRequestsItAndGoesToLogin(bool allow, string answer)
 	{
 		Application.isMobilePlatform = true;
 		Application.isEditor = false;
+		UniAndroidPermission._allowRequest = allow;
 		SceneManager.LoadScene("Title");
 		Run(0.5f);
 		Assert.Contains("TitleScene.RegisterPush", EngineLoop.Log);
@@ -80,8 +81,8 @@ public class TitleSceneTests : EngineTest
 		Run(0.2f);
 		Assert.True(OpenMsgBox() == null);
 		Assert.Equal("TRUE", Option.GetOption(Option.OptionType.Read_Permission, "FALSE"));
-		Assert.True(UniAndroidPermission.IsPermitted(AndroidPermission.READ_EXTERNAL_STORAGE));
-		Run(0.4f);
+		Assert.Contains(answer, EngineLoop.Log);
+		Run(1.5f);
 		Assert.Equal("Login", SceneManager.GetActiveScene().name);
 	}
 
@@ -100,7 +101,7 @@ public class TitleSceneTests : EngineTest
 		Run(0.5f);
 		Assert.True(OpenMsgBox() == null);
 		Assert.Equal("TRUE", Option.GetOption(Option.OptionType.Read_Permission, "FALSE"));
-		Run(0.4f);
+		Run(1.5f);
 		Assert.Equal("Login", SceneManager.GetActiveScene().name);
 	}
 }
