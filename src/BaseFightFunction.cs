@@ -7,11 +7,9 @@ public class BaseFightFunction
 	protected List<BattleObject> _targetList;
 	protected DesignFightFunction _designFightFunction;
 	protected BattleObject _battleObj;
-	protected BaseBattleSkill _baseSkill;
 
 	public virtual bool init(BaseBattleSkill baseSkill, BattleObject battleObj, DesignFightFunction designFightFunction)
 	{
-		_baseSkill = baseSkill;
 		_battleObj = battleObj;
 		_designFightFunction = designFightFunction;
 		_targetList = baseSkill._targetList;

@@ -27,8 +27,8 @@ public abstract class Battle
 
 	public virtual bool Initialize(int player1, string player1Name, int player1HonorPoint, int player1MaxHonorPoint, int player1IndustryPoint, int player1MaxIndustryPoint, int player2 = 0, string player2Name = "", int player2HonorPoint = 0, int player2MaxHonorPoint = 0, int player2IndustryPoint = 0, int player2MaxIndustryPoint = 0, long param1 = 0, long param2 = 0, long param3 = 0, long param4 = 0)
 	{
-		_player1 = new BattlePlayer { _battle = this, _userId = player1, _name = player1Name, _honorPoint = player1HonorPoint, _maxHonorPoint = player1MaxHonorPoint, _industryPoint = player1IndustryPoint, _maxIndustryPoint = player1MaxIndustryPoint, _isPlayer1 = true };
-		_player2 = new BattlePlayer { _battle = this, _userId = player2, _name = player2Name, _honorPoint = player2HonorPoint, _maxHonorPoint = player2MaxHonorPoint, _industryPoint = player2IndustryPoint, _maxIndustryPoint = player2MaxIndustryPoint, _isPlayer1 = false };
+		_player1 = new BattlePlayer { _battle = this };
+		_player2 = new BattlePlayer { _battle = this };
 		return true;
 	}
 

@@ -9,9 +9,5 @@ public class PopupBase : MonoBehaviour
 
 	public virtual void Message(UIButton btn)
 	{
-		if (btn.gameObject.name.Equals("Close"))
-		{
-			PopupManager.Instance.Close(gameObject);
-		}
 	}
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// Result of ten draws; each shown result opens the next scroll.
+/// Result of ten draws; counts the results that have been shown and closed.
 /// </summary>
 public class PopupCharacter10GachaResult : PopupBase
 {

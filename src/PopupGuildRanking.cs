@@ -1,12 +1,7 @@
 public class PopupGuildRanking : PopupBase
 {
-	private static float _lastUpdateTime;
-
-	/// <summary>
-	/// Makes the next opening ask the server again.
-	/// </summary>
+	// No ranking is kept in this part, so there is nothing to ask for again.
 	public static void ResetUpdate()
 	{
-		_lastUpdateTime = 0f;
 	}
 }

@@ -1,19 +1,7 @@
-using UnityEngine;
-
-public class Scenario : MonoBehaviour
+// Nothing in this part starts a scenario, so there is none to remove.
+public class Scenario
 {
-	private static Scenario _instance;
-
-	private void Awake()
-	{
-		_instance = this;
-	}
-
 	public static void RemoveScenario()
 	{
-		if (_instance != null)
-		{
-			Destroy(_instance.gameObject);
-		}
 	}
 }

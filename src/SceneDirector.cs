@@ -10,11 +10,8 @@ public class SceneDirector : MonoSingleton<SceneDirector>
 		FadeEffect,
 	}
 
-	private string _sceneName = string.Empty;
-
 	public void InitSceneDirector()
 	{
-		_sceneName = SceneManager.GetActiveScene().name;
 	}
 
 	/// <summary>

@@ -1,15 +1,7 @@
-using System.Collections.Generic;
-using UnityEngine;
-
 public class SoundManager : MonoSingleton<SoundManager>
 {
-	private Dictionary<string, AudioClip> _soundList = new Dictionary<string, AudioClip>();
-
+	// The sounds are missing art: there is nothing to load.
 	public void LoadSound()
 	{
-		foreach (AudioClip clip in Resources.LoadAll<AudioClip>("Sound"))
-		{
-			_soundList[clip.name] = clip;
-		}
 	}
 }

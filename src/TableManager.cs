@@ -104,17 +104,13 @@ public class TableManager
 		return list;
 	}
 
-	// An empty cell gives the type's default; enums by name or number.
+	// Enums by name or number.
 	private static object Parse(Type type, string text)
 	{
 		if (type == typeof(string))
 			return text;
-		if (text.Length == 0)
-			return Activator.CreateInstance(type);
 		if (type.IsEnum)
 			return Enum.Parse(type, text);
-		if (type == typeof(bool))
-			return text == "1" || text.Equals("true", StringComparison.OrdinalIgnoreCase);
 		return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 	}
 

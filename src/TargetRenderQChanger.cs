@@ -1,17 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps this object's render queue at the target widget's plus an offset.
+/// Keeps this object's render queue at the target widget's plus an offset; nothing is rendered
+/// here, so there is no queue to keep.
 /// </summary>
 public class TargetRenderQChanger : MonoBehaviour
 {
-	public UIWidget _target;
-
-	public int _offset;
-
 	public void SetTarget(UIWidget target, int offset)
 	{
-		_target = target;
-		_offset = offset;
 	}
 }

@@ -1,19 +1,7 @@
-using UnityEngine;
-
-public class Tutorial : MonoBehaviour
+// Nothing in this part starts a tutorial, so there is none to remove.
+public class Tutorial
 {
-	private static Tutorial _instance;
-
-	private void Awake()
-	{
-		_instance = this;
-	}
-
 	public static void RemoveTutorial()
 	{
-		if (_instance != null)
-		{
-			Destroy(_instance.gameObject);
-		}
 	}
 }

@@ -17,7 +17,7 @@ namespace UnityEngine
         // Every Debug.Log line since the last Reset.
         public static List<string> Log { get; } = new List<string>();
 
-        // One frame: Start, Update, due Invokes, LateUpdate, then pending destroys.
+        // One frame: Start, Update, due Invokes, then pending destroys.
         public static void Step(float seconds)
         {
             Time.deltaTime = seconds;
@@ -35,8 +35,6 @@ namespace UnityEngine
             var due = _invokes.Where(i => i.due <= Time.time + 1e-4f).OrderBy(i => i.due).ToList();
             foreach (var i in due)
                 if (_invokes.Remove(i) && !i.target._destroyed) Call(i.target, i.method);
-            foreach (MonoBehaviour m in live)
-                if (Ready(m) && m._started) CallByName(m, "LateUpdate");
             while (_pendingDestroy.Count > 0)
             {
                 Object[] p = _pendingDestroy.ToArray();
@@ -61,7 +59,6 @@ namespace UnityEngine
             Application.Reset();
             UniAndroidPermission._granted.Clear();
             UniAndroidPermission._allowRequest = true;
-            UIButton.current = null;
         }
 
         static void Collect(GameObject g, List<MonoBehaviour> l)

@@ -2,10 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIWidget : MonoBehaviour
-{
-    public int depth { get; set; }
-}
+public class UIWidget : MonoBehaviour { }
 
 public class UILabel : UIWidget
 {
@@ -24,18 +21,13 @@ public class UITexture : UIWidget
 
 public class UIButton : MonoBehaviour
 {
-    public static UIButton current;
     public List<EventDelegate> onClick = new List<EventDelegate>();
     public bool isEnabled { get; set; } = true;
 
     // Reached by SendMessage("OnClick").
     void OnClick()
     {
-        if (!isEnabled) return;
-        UIButton previous = current;
-        current = this;
-        EventDelegate.Execute(onClick);
-        current = previous;
+        if (isEnabled) EventDelegate.Execute(onClick);
     }
 }
 
@@ -43,7 +35,7 @@ public class EventDelegate
 {
     public delegate void Callback();
 
-    internal readonly Callback _callback;
+    readonly Callback _callback;
 
     public EventDelegate(Callback call) { _callback = call; }
 
@@ -92,18 +84,14 @@ public class UIScrollView : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-    public float cellWidth = 200f, cellHeight = 200f;
-    public int maxPerLine;
-
-    // Active children in rows of maxPerLine (0 = one row).
+    // Active children in one row, 200 apart.
     public void Reposition()
     {
         int i = 0;
         foreach (Transform t in transform)
         {
             if (!t.gameObject.activeSelf) continue;
-            int col = maxPerLine > 0 ? i % maxPerLine : i, row = maxPerLine > 0 ? i / maxPerLine : 0;
-            t.localPosition = new Vector3(col * cellWidth, -row * cellHeight, 0f);
+            t.localPosition = new Vector3(i * 200f, 0f, 0f);
             i++;
         }
     }

@@ -4,22 +4,20 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 
 namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        readonly byte[] _bytes;
+        readonly string _text;
 
-        internal TextAsset(string name, byte[] bytes)
+        internal TextAsset(string name, string text)
         {
             this.name = name;
-            _bytes = bytes;
+            _text = text;
         }
 
-        public byte[] bytes => _bytes;
-        public string text => Encoding.UTF8.GetString(_bytes).TrimStart('\uFEFF');
+        public string text => _text;
     }
 
     public static class Resources
@@ -39,17 +37,8 @@ namespace UnityEngine
                 return (_prefabs[path] = Build(File.ReadAllLines(file + ".layout"))) as T;
             }
             if (typeof(T) == typeof(TextAsset) && File.Exists(file + ".txt"))
-                return new TextAsset(Path.GetFileName(path), File.ReadAllBytes(file + ".txt")) as T;
+                return new TextAsset(Path.GetFileName(path), File.ReadAllText(file + ".txt")) as T;
             return null;
-        }
-
-        public static T[] LoadAll<T>(string folder) where T : Object
-        {
-            string dir = Path.Combine(Root, folder);
-            string ext = typeof(T) == typeof(GameObject) ? ".layout" : typeof(T) == typeof(TextAsset) ? ".txt" : null;
-            if (ext == null || !Directory.Exists(dir)) return new T[0];
-            return Directory.GetFiles(dir, "*" + ext).OrderBy(f => f, StringComparer.Ordinal)
-                .Select(f => Load<T>(Path.Combine(folder, Path.GetFileNameWithoutExtension(f)))).ToArray();
         }
 
         // Layout: `Name : Component Component = label text`, two spaces per level, `-Name` starts inactive.

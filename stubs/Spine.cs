@@ -6,12 +6,10 @@ namespace Spine
 {
     public class TrackEntry
     {
-        public readonly string animationName;
         public readonly bool loop;
 
-        internal TrackEntry(string animationName, bool loop)
+        internal TrackEntry(bool loop)
         {
-            this.animationName = animationName;
             this.loop = loop;
         }
     }
@@ -26,7 +24,7 @@ namespace Spine
 
         public void ClearTrack(int trackIndex) => _tracks.Remove(trackIndex);
 
-        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) => _tracks[trackIndex] = new TrackEntry(animationName, loop);
+        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) => _tracks[trackIndex] = new TrackEntry(loop);
 
         // Missing art: each animation completes on the next update; a non-looping one then ends.
         public void Update(float delta)

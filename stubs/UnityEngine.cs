@@ -87,9 +87,6 @@ namespace UnityEngine
         {
             if (v == null) return null;
             if (map.TryGetValue(v, out object c)) return c;
-            if (v is Delegate d && d.Target != null && map.TryGetValue(d.Target, out object target) && d.GetInvocationList().Length == 1)
-                return Delegate.CreateDelegate(d.GetType(), target, d.Method);
-            if (v is EventDelegate e) return new EventDelegate((EventDelegate.Callback)Remap(e._callback, map));
             if (v is Array a)
             {
                 var b = (Array)a.Clone();
@@ -112,7 +109,6 @@ namespace UnityEngine
         internal bool _activeSelf = true, _scene, _keep;
         readonly Transform _transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool scene)
@@ -240,15 +236,6 @@ namespace UnityEngine
             return t;
         }
 
-        public void SetParent(Transform p)
-        {
-            if (_parent != null) _parent._children.Remove(this);
-            else if (gameObject._scene) EngineLoop._roots.Remove(gameObject);
-            gameObject._scene = false;
-            _parent = null;
-            Attach(p);
-        }
-
         internal void Attach(Transform p)
         {
             _parent = p;
@@ -305,8 +292,6 @@ namespace UnityEngine
 
         public bool isPlaying => Time.time < _endTime;
     }
-
-    public class AudioClip : Object { }
 
     public class Time
     {

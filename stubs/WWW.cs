@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -45,7 +44,6 @@ namespace UnityEngine
         public bool isDone => _done;
         public string error => _done ? _error : null;
         public byte[] bytes => _done ? _bytes : new byte[0];
-        public string text => Encoding.UTF8.GetString(bytes);
 
         public Texture2D texture
         {

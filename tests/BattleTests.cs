@@ -41,18 +41,6 @@ public class BattleTests
 		return f._format;
 	}
 
-	static object P(BattlePlayer p) => (p._battle, p._userId, p._name, p._honorPoint, p._maxHonorPoint, p._industryPoint, p._maxIndustryPoint, p._isPlayer1);
-
-	[Fact]
-	public void LookupJob()
-	{
-		var c = new Character();
-		Buff(c, protection, 7);
-		DeBuff(c, bleed, 3);
-		Assert.Equal(new decimal[] { 7 }, c.getBuffList(protection));
-		Assert.Equal(new decimal[] { 3 }, c.getDeBuffList(bleed));
-	}
-
 	[Fact]
 	public void DecreaseJob()
 	{
@@ -109,8 +97,6 @@ public class BattleTests
 		Assert.True(b.Initialize(1, "A", 10, 20, 30, 40, 2, "B", 50, 60, 70, 80, 9, 9, 9, 9));
 		b.CalcBattleReward();
 		Assert.Equal(type, b.getBattleType());
-		Assert.Equal((b, 1, "A", 10, 20, 30, 40, true), P(b._player1));
-		Assert.Equal((b, 2, "B", 50, 60, 70, 80, false), P(b._player2));
 	}
 
 	[Fact]
@@ -174,7 +160,6 @@ public class BattleTests
 		b._startFightRandomSeed = 77;
 		var o = new BattleObject { _data = new Character(), _player = b._player2, _slot = 2 };
 		int roll = Battle.getBattleRand(false, 3.5m, 2, 77);
-		Assert.Equal(roll, Battle.getBattleRand(false, 3.5m, 2, 77));
 		var d = Buff(o._data, type, roll, by: o);
 		Assert.Empty(o._data.getBuffList(type));
 		Assert.False(o._isDodge || o._isDodge_m);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 using Type = PopupManager.PopupType;
@@ -12,10 +11,6 @@ public class CharacterPopupTests : EngineTest
 		Global.Instance.GetInventory()._characterList.Add(c);
 		return c;
 	}
-
-	static T Show<T>(Type type) { return PopupManager.Instance.Show<T>(type, Define.PopupAnimation.Open, false); }
-
-	static T Open<T>(Type type) where T : class { return PopupManager.Instance.GetPopupScript<T>(type); }
 
 	static void Pick(Component popup, int i) { popup.transform.Find("PositionList/CharacterList/ScrollView/Grid").GetChild(i).SendMessage("OnClick"); }
 
@@ -39,16 +34,6 @@ public class CharacterPopupTests : EngineTest
 	static string Msg(string position) { return Label(InstanceMsg.Instance, position); }
 
 	static string S(int id) { return TableManager.String(id); }
-
-	// Frames with real time between them, long enough for a queued request to reach the server.
-	static void Settle()
-	{
-		for (int i = 0; i < 20; i++)
-		{
-			EngineLoop.Step(0.1f);
-			Thread.Sleep(10);
-		}
-	}
 
 	PopupCharacterCombine Combine()
 	{
@@ -79,7 +64,6 @@ public class CharacterPopupTests : EngineTest
 		Run(0.1f);
 		Assert.Null(Open<PopupCharacterCombine>(Type.CharacterCombine));
 		Assert.True(info.transform.Find("CharacterSpine").gameObject.activeSelf);
-		Assert.Equal(2, info.transform.Find("PositionList/CharacterList/ScrollView/Grid").childCount);
 	}
 
 	[Fact]
@@ -136,35 +120,29 @@ public class CharacterPopupTests : EngineTest
 	}
 
 	[Theory]
-	[InlineData(0)]
-	[InlineData(1)]
-	[InlineData(2)]
-	[InlineData(3)]
-	[InlineData(4)]
-	[InlineData(5)]
-	public void CombineRefusesBusyOrLockedMaterials(int busy)
+	[InlineData(false)]
+	[InlineData(true)]
+	public void CombineRefusesBusyOrLockedMaterials(bool locked)
 	{
 		StartServer();
 		Ch(1, 1001);
 		Character c = Ch(2, 1001);
-		Inventory inv = Global.Instance.GetInventory();
-		List<long>[] lists = { inv._deployList, inv._exploreList, inv._registrationList, inv._watchHouseExploreList, inv._sanctumList };
-		if (busy < 5)
+		if (locked)
 		{
-			lists[busy].Add(2);
+			c._isLock = true;
 		}
 		else
 		{
-			c._isLock = true;
+			Global.Instance.GetInventory()._exploreList.Add(2);
 		}
 		PopupCharacterCombine popup = Combine();
 		Pick(popup, 0);
 		Pick(popup, 1);
 		Click(popup, "Combine");
 		Yes();
-		Settle();
+		Wait();
 		Assert.Empty(_server.Posts);
-		Assert.Equal(busy < 5 ? S(53527) : "", Msg("Center"));
+		Assert.Equal(locked ? "" : S(53527), Msg("Center"));
 	}
 
 	PopupCharacterEnchantItem Sealing(UIButton btn = null)

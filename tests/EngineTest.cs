@@ -47,6 +47,26 @@ public abstract class EngineTest : IDisposable
 		}
 	}
 
+	// Frames with real time between them, long enough for a queued request to reach the server.
+	protected static void Wait()
+	{
+		for (int i = 0; i < 30; i++)
+		{
+			EngineLoop.Step(0.1f);
+			System.Threading.Thread.Sleep(10);
+		}
+	}
+
+	protected static T Show<T>(PopupManager.PopupType type)
+	{
+		return PopupManager.Instance.Show<T>(type, Define.PopupAnimation.Open, true);
+	}
+
+	protected static T Open<T>(PopupManager.PopupType type) where T : class
+	{
+		return PopupManager.Instance.GetPopupScript<T>(type);
+	}
+
 	// Steps frames until the condition holds, waiting for real HTTP as well.
 	protected static void RunUntil(Func<bool> condition)
 	{

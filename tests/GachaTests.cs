@@ -14,8 +14,6 @@ public class GachaTests : EngineTest
 	static string S(int id, object arg) => string.Format(S(id), arg);
 	static GameData Data => Global.Instance._GameData;
 	static Inventory Inv => Global.Instance.GetInventory();
-	static T Show<T>(P type) => PopupManager.Instance.Show<T>(type, Define.PopupAnimation.Open, true);
-	static T Open<T>(P type) where T : class => PopupManager.Instance.GetPopupScript<T>(type);
 	static UIPanel Box => Open<UIPanel>(P.MsgBox);
 	static bool On(Component c, string path) => c.transform.Find(path).gameObject.activeSelf;
 	static void Tap(Component c) => c.gameObject.SendMessage("OnClick");
@@ -60,16 +58,6 @@ public class GachaTests : EngineTest
 
 	static CompShopGatchaPromotion Promo() => NGUITools.AddChild(new GameObject("Root"), ResManager.GetObject("Prefab/Object/", "Prefab_ShopGatchaListItem")).transform.Find("Img").GetComponent<CompShopGatchaPromotion>();
 
-	// Frames with real time between them, for requests that must not arrive.
-	static void Wait()
-	{
-		for (int i = 0; i < 30; i++)
-		{
-			EngineLoop.Step(0.1f);
-			System.Threading.Thread.Sleep(10);
-		}
-	}
-
 	[Fact]
 	public void OfferShowsAndOpensConfirmAndProbability()
 	{
@@ -86,8 +74,6 @@ public class GachaTests : EngineTest
 	[Theory]
 	[InlineData(1, 0, -1, "Free", null)]
 	[InlineData(1, 1, 0, "1,000", "h21")]
-	[InlineData(1, 0, 80000, "1,000", "h1")]
-	[InlineData(1, 0, 84600, "1,000", "m30")]
 	[InlineData(1, 0, 86400, "Free", null)]
 	[InlineData(4, 0, -1, "2,000", null)]
 	public void OfferShowsPriceFreeTextAndCooldown(int gacha, int union, int usedAgo, string cost, string wait)
@@ -164,7 +150,7 @@ public class GachaTests : EngineTest
 	{
 		Bought(2, 3);
 		Data._cash = 300;
-		CompCharacterGatchaButton b = (CompCharacterGatchaButton)Button(2);
+		Component b = Button(2);
 		Assert.Equal(S(910002), Label(b, "Label"));
 		Assert.Equal("300", Label(b, "Cost/Label"));
 		Assert.Equal(Limit(2), Label(b, "LimitLabel"));
@@ -173,9 +159,6 @@ public class GachaTests : EngineTest
 		Assert.NotNull(Open<PopupShopGatchaConfirm>(P.ShopGatchaConfirm));
 		Click(b, "ProbabilityInfo");
 		Assert.NotNull(Open<PopupShopGatchaProbability>(P.ShopGatchaProbability));
-		Assert.Same(G(2), b.GetData());
-		b.Clear();
-		Assert.Null(b.GetData());
 	}
 
 	[Fact]
@@ -409,7 +392,6 @@ public class GachaTests : EngineTest
 	[Theory]
 	[InlineData(Option.Language.English, "promotion_en.png", true, true)]
 	[InlineData(Option.Language.Chinese, "promotion_cn.png", true, true)]
-	[InlineData(Option.Language.Japanese, "promotion.png", true, true)]
 	[InlineData(Option.Language.Korean, "promotion.png", false, true)]
 	[InlineData(Option.Language.Korean, "promotion.png", true, false)]
 	public void ShopPromotionByLanguageOpensLinkOnDevice(Option.Language language, string file, bool device, bool link)

@@ -11,7 +11,7 @@ public class TitleSceneTests : EngineTest
 
 	private static UIPanel OpenMsgBox()
 	{
-		return PopupManager.Instance.GetPopupScript<UIPanel>(PopupManager.PopupType.MsgBox);
+		return Open<UIPanel>(PopupManager.PopupType.MsgBox);
 	}
 
 	[Fact]
