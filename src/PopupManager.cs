@@ -35,7 +35,7 @@ public class PopupManager : MonoSingleton<PopupManager>
 		{
 			_popupRoot = new GameObject("PopupRoot");
 		}
-		_openList.RemoveAll(open => open.Value == null);
+		RemoveOpen(null);
 		GameObject popup = NGUITools.AddChild(_popupRoot, ResManager.GetObject("Prefab/Popup/", type.ToString()));
 		popup.GetComponent<UIPanel>().depth = (_openList.Count + 1) * 10;
 		_openList.Add(new KeyValuePair<PopupType, GameObject>(type, popup));
@@ -59,7 +59,19 @@ public class PopupManager : MonoSingleton<PopupManager>
 
 	public void Close(GameObject popup, Define.PopupAnimation animation = Define.PopupAnimation.Close)
 	{
-		_openList.RemoveAll(open => open.Value == popup);
+		RemoveOpen(popup);
 		Destroy(popup);
+	}
+
+	// Drops that popup from the open list; null drops the destroyed ones.
+	private void RemoveOpen(GameObject popup)
+	{
+		for (int i = _openList.Count - 1; i >= 0; --i)
+		{
+			if (_openList[i].Value == popup)
+			{
+				_openList.RemoveAt(i);
+			}
+		}
 	}
 }
