@@ -11,7 +11,7 @@ public class BattleTests
 {
 	BattleObject _a = Obj(), _b = Obj();
 
-	static BattleObject Obj() => new BattleObject { _data = new Character() };
+	static BattleObject Obj() { return new BattleObject { _data = new Character() }; }
 
 	static FightFunctionBuff.Data Buff(AliveObject on, BT t, decimal v, int id = 0, decimal? time = 9, decimal? wait = null, BattleObject by = null)
 	{
@@ -49,8 +49,8 @@ public class BattleTests
 		var d = new[] { DeBuff(c, bleed, 30), DeBuff(c, bleed, 50) };
 		c.decreaseBuffValue(protection, 40);
 		c.decreaseDeBuffValue(bleed, 40);
-		Assert.Equal((0m, 40m), (b[0]._value1, b[1]._value1));
-		Assert.Equal((0m, 40m), (d[0]._value1, d[1]._value1));
+		Assert.Equal(new[] { 0m, 40m }, new[] { b[0]._value1, b[1]._value1 });
+		Assert.Equal(new[] { 0m, 40m }, new[] { d[0]._value1, d[1]._value1 });
 	}
 
 	[Fact]
@@ -165,7 +165,7 @@ public class BattleTests
 		Assert.False(o._isDodge || o._isDodge_m);
 		d._value1 = roll + 1;
 		Assert.Equal(new decimal[] { roll + 1 }, o._data.getBuffList(type));
-		Assert.Equal((type == dodge, type == dodge_m), (o._isDodge, o._isDodge_m));
+		Assert.Equal(new[] { type == dodge, type == dodge_m }, new[] { o._isDodge, o._isDodge_m });
 	}
 
 	[Fact]
@@ -174,7 +174,7 @@ public class BattleTests
 		var c = new Character();
 		var b = new[] { Buff(c, protection, 30, wait: 1), Buff(c, protection, 20, time: 0), Buff(c, protection, 50) };
 		c.decreaseBuffValue(protection, 40, 110);
-		Assert.Equal((30m, 20m, 10m, 40m), (b[0]._value1, b[1]._value1, b[2]._value1, b[2]._value2));
+		Assert.Equal(new[] { 30m, 20m, 10m, 40m }, new[] { b[0]._value1, b[1]._value1, b[2]._value1, b[2]._value2 });
 	}
 
 	[Fact]

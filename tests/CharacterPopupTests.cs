@@ -57,7 +57,7 @@ public class CharacterPopupTests : EngineTest
 		Click(popup, "Combine");
 		Assert.Equal(S(53510), Box());
 		Yes();
-		RunUntil(() => _server.Posts.Count == 1);
+		RunUntil(delegate { return _server.Posts.Count == 1; });
 		Assert.Equal("WWWCombineCharacter", _server.Posts[0]._path);
 		Assert.Equal("{\"_listData\":[{\"_idx\":3,\"_characterId\":1001,\"_grade\":1,\"_level\":5,\"_enchantLevel\":2},{\"_idx\":4,\"_characterId\":1001,\"_grade\":2,\"_level\":7,\"_enchantLevel\":0}]}", _server.Posts[0]._body);
 		Click(popup, "Close");
@@ -116,7 +116,7 @@ public class CharacterPopupTests : EngineTest
 		Run(0.1f);
 		Assert.Equal(S(53510), Box());
 		Yes();
-		RunUntil(() => _server.Posts.Count == 1);
+		RunUntil(delegate { return _server.Posts.Count == 1; });
 	}
 
 	[Theory]
@@ -168,7 +168,7 @@ public class CharacterPopupTests : EngineTest
 		Click(popup, "Enchant");
 		Assert.Equal(S(53707), Box());
 		Yes();
-		RunUntil(() => _server.Posts.Count == 1);
+		RunUntil(delegate { return _server.Posts.Count == 1; });
 		Assert.Equal("WWWRequestChoose", _server.Posts[0]._path);
 		Assert.Equal("{\"_storageIdx\":77,\"_characterIdx\":5}", _server.Posts[0]._body);
 		Assert.Null(Open<PopupCharacterEnchantItem>(Type.CharacterEnchantItem));

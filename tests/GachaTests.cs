@@ -9,18 +9,18 @@ using P = PopupManager.PopupType;
 
 public class GachaTests : EngineTest
 {
-	static DesignCharacterGacha G(int i) => TableManager.Instance.GetDesignGatcha(i);
-	static string S(int id) => TableManager.String(id);
-	static string S(int id, object arg) => string.Format(S(id), arg);
-	static GameData Data => Global.Instance._GameData;
-	static Inventory Inv => Global.Instance.GetInventory();
-	static UIPanel Box => Open<UIPanel>(P.MsgBox);
-	static bool On(Component c, string path) => c.transform.Find(path).gameObject.activeSelf;
-	static void Tap(Component c) => c.gameObject.SendMessage("OnClick");
-	static string Msg(InstanceMsg.Position p) => On(InstanceMsg.Instance, p.ToString()) ? Label(InstanceMsg.Instance, p.ToString()) : null;
-	static Texture Tex(Component c) => c.GetComponent<UITexture>().mainTexture;
-	static string Body(int gacha, bool free) => "{\"_gachaId\":" + gacha + ",\"_isFree\":" + (free ? "true" : "false") + "}";
-	static string Limit(int left) => left == 0 ? S(60944) : S(60943, left);
+	static DesignCharacterGacha G(int i) { return TableManager.Instance.GetDesignGatcha(i); }
+	static string S(int id) { return TableManager.String(id); }
+	static string S(int id, object arg) { return string.Format(S(id), arg); }
+	static GameData Data { get { return Global.Instance._GameData; } }
+	static Inventory Inv { get { return Global.Instance.GetInventory(); } }
+	static UIPanel Box { get { return Open<UIPanel>(P.MsgBox); } }
+	static bool On(Component c, string path) { return c.transform.Find(path).gameObject.activeSelf; }
+	static void Tap(Component c) { c.gameObject.SendMessage("OnClick"); }
+	static string Msg(InstanceMsg.Position p) { return On(InstanceMsg.Instance, p.ToString()) ? Label(InstanceMsg.Instance, p.ToString()) : null; }
+	static Texture Tex(Component c) { return c.GetComponent<UITexture>().mainTexture; }
+	static string Body(int gacha, bool free) { return "{\"_gachaId\":" + gacha + ",\"_isFree\":" + (free ? "true" : "false") + "}"; }
+	static string Limit(int left) { return left == 0 ? S(60944) : S(60943, left); }
 
 	// The free draw used this many seconds ago on the server's UTC+9 clock (negative: never).
 	static void Used(int gacha, double ago)
@@ -56,7 +56,7 @@ public class GachaTests : EngineTest
 		return b;
 	}
 
-	static CompShopGatchaPromotion Promo() => NGUITools.AddChild(new GameObject("Root"), ResManager.GetObject("Prefab/Object/", "Prefab_ShopGatchaListItem")).transform.Find("Img").GetComponent<CompShopGatchaPromotion>();
+	static CompShopGatchaPromotion Promo() { return NGUITools.AddChild(new GameObject("Root"), ResManager.GetObject("Prefab/Object/", "Prefab_ShopGatchaListItem")).transform.Find("Img").GetComponent<CompShopGatchaPromotion>(); }
 
 	[Fact]
 	public void OfferShowsAndOpensConfirmAndProbability()
@@ -201,9 +201,9 @@ public class GachaTests : EngineTest
 		Assert.Equal("resourceicon-gold", p.transform.Find("Cost/Icon").GetComponent<UISprite>().spriteName);
 		Assert.False(On(p, "LimitLabel"));
 		Component img = p.transform.Find("ItemIcon").GetComponentsInChildren<CompShopGatchaPromotion>(true)[0];
-		RunUntil(() => Tex(img) != null);
+		RunUntil(delegate { return Tex(img) != null; });
 		Click(p, "Buy");
-		RunUntil(() => _server.Posts.Count == 1);
+		RunUntil(delegate { return _server.Posts.Count == 1; });
 		Assert.Equal("WWWGachaCharacter", _server.Posts[0]._path);
 		Assert.Equal(Body(1, true), _server.Posts[0]._body);
 		Click(p, "Name/ProbabilityInfo");
@@ -242,7 +242,7 @@ public class GachaTests : EngineTest
 		}
 		else
 		{
-			RunUntil(() => _server.Posts.Count == 1);
+			RunUntil(delegate { return _server.Posts.Count == 1; });
 			Assert.Equal(Body(gacha, free.Value), _server.Posts[0]._body);
 		}
 	}
@@ -301,7 +301,7 @@ public class GachaTests : EngineTest
 		Assert.NotEqual(0f, Camera.main.transform.localPosition.x);
 		Click(p, "Onemore");
 		Click(p, "Onemore");
-		RunUntil(() => _server.Posts.Count == 1);
+		RunUntil(delegate { return _server.Posts.Count == 1; });
 		Wait();
 		Assert.Single(_server.Posts);
 		Assert.Equal(Body(2, false), _server.Posts[0]._body);
@@ -353,7 +353,7 @@ public class GachaTests : EngineTest
 		img.InitBanner(G(2));
 		Tap(img);
 		Assert.Equal("", Label(shop, "Offer/Name"));
-		RunUntil(() => Tex(img) != null);
+		RunUntil(delegate { return Tex(img) != null; });
 		Run(0.1f);
 		Assert.Equal(5, Tex(img).width);
 		Assert.Same(Tex(img), DataContainer.Instance.GetData(G(2)._bannerUrl));
@@ -406,7 +406,7 @@ public class GachaTests : EngineTest
 		Transform promo = Show<PopupShop>(P.Shop).transform.Find("Promotion");
 		Tap(promo);
 		Assert.Null(Open<PopupUniWebView>(P.WebView));
-		RunUntil(() => Tex(promo) != null);
+		RunUntil(delegate { return Tex(promo) != null; });
 		Run(0.1f);
 		Assert.Equal(9, Tex(promo).width);
 		Assert.Equal(link, promo.GetComponent<UIButton>().isEnabled);

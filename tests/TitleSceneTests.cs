@@ -19,7 +19,7 @@ public class TitleSceneTests : EngineTest
 	{
 		SceneManager.LoadScene("Title");
 		Run(0.5f);
-		Assert.Single(EngineLoop.Log, line => line.Contains("splash_complete"));
+		Assert.Single(EngineLoop.Log, "AnalyticsIntegration.LogFirstTimeExperience splash_complete");
 		Assert.Contains("CrashReportIntegration.Initialize", EngineLoop.Log);
 		Assert.Contains("AnalyticsIntegration.Initialize", EngineLoop.Log);
 		Assert.Equal(Option.Language.Unknown, Option.GetLanguage());
