@@ -1,7 +1,6 @@
 // Stand-in for the Unity player loop and scene manager: frames, lifecycle calls, invokes, destroys; host API.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using UnityEngine.SceneManagement;
 
@@ -11,8 +10,30 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> _roots = new List<GameObject>();
         internal static readonly List<Object> _pendingDestroy = new List<Object>();
-        internal static readonly List<(MonoBehaviour target, MethodInfo method, float due)> _invokes = new List<(MonoBehaviour, MethodInfo, float)>();
-        static readonly Dictionary<(Type, string, int), MethodInfo> _methods = new Dictionary<(Type, string, int), MethodInfo>();
+        internal static readonly List<Invocation> _invokes = new List<Invocation>();
+        static readonly Dictionary<MethodKey, MethodInfo> _methods = new Dictionary<MethodKey, MethodInfo>();
+
+        internal class Invocation
+        {
+            public MonoBehaviour _target;
+            public MethodInfo _method;
+            public float _due;
+        }
+
+        class MethodKey
+        {
+            public Type _type;
+            public string _name;
+            public int _parameters;
+
+            public override bool Equals(object o)
+            {
+                MethodKey k = o as MethodKey;
+                return k != null && k._type == _type && k._name == _name && k._parameters == _parameters;
+            }
+
+            public override int GetHashCode() { return HashCode.Combine(_type, _name, _parameters); }
+        }
 
         // Every Debug.Log line since the last Reset.
         public static List<string> Log { get; } = new List<string>();
@@ -32,9 +53,17 @@ namespace UnityEngine
                 }
             foreach (MonoBehaviour m in live)
                 if (Ready(m) && m._started) CallByName(m, "Update");
-            var due = _invokes.Where(i => i.due <= Time.time + 1e-4f).OrderBy(i => i.due).ToList();
-            foreach (var i in due)
-                if (_invokes.Remove(i) && !i.target._destroyed) Call(i.target, i.method);
+            // Due ones by due time; equal times keep their order.
+            var due = new List<Invocation>();
+            foreach (Invocation i in _invokes)
+            {
+                if (i._due > Time.time + 1e-4f) continue;
+                int at = due.Count;
+                while (at > 0 && due[at - 1]._due > i._due) at--;
+                due.Insert(at, i);
+            }
+            foreach (Invocation i in due)
+                if (_invokes.Remove(i) && !i._target._destroyed) Call(i._target, i._method);
             while (_pendingDestroy.Count > 0)
             {
                 Object[] p = _pendingDestroy.ToArray();
@@ -69,7 +98,10 @@ namespace UnityEngine
             foreach (Transform t in g.transform._children) Collect(t.gameObject, l);
         }
 
-        static bool Ready(MonoBehaviour m) => !m._destroyed && m._awoken && m.enabled && m.gameObject.activeInHierarchy;
+        static bool Ready(MonoBehaviour m)
+        {
+            return !m._destroyed && m._awoken && m.enabled && m.gameObject.activeInHierarchy;
+        }
 
         internal static void AddRoot(GameObject g)
         {
@@ -115,15 +147,22 @@ namespace UnityEngine
         // A method by name and parameter count, any visibility, on the type or its bases.
         internal static MethodInfo Find(Type type, string name, int parameters)
         {
-            if (_methods.TryGetValue((type, name, parameters), out MethodInfo m)) return m;
+            var key = new MethodKey { _type = type, _name = name, _parameters = parameters };
+            if (_methods.TryGetValue(key, out MethodInfo m)) return m;
             for (Type t = type; t != null && m == null; t = t.BaseType)
-                m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == parameters && !x.IsGenericMethodDefinition);
-            return _methods[(type, name, parameters)] = m;
+                foreach (MethodInfo x in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (x.Name == name && x.GetParameters().Length == parameters && !x.IsGenericMethodDefinition)
+                    {
+                        m = x;
+                        break;
+                    }
+            return _methods[key] = m;
         }
 
-        internal static void Call(object target, MethodInfo m, params object[] args) =>
+        internal static void Call(object target, MethodInfo m, params object[] args)
+        {
             m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
+        }
 
         static void CallByName(Component c, string name)
         {
@@ -145,14 +184,14 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         internal string _name;
-        public string name => _name;
+        public string name { get { return _name; } }
     }
 
     public class SceneManager
     {
         internal static string _active = "";
 
-        public static Scene GetActiveScene() => new Scene { _name = _active };
+        public static Scene GetActiveScene() { return new Scene { _name = _active }; }
 
         // Drops the scene's objects at once (not DontDestroyOnLoad ones), then builds Scenes/<name>.layout.
         public static void LoadScene(string sceneName)

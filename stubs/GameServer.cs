@@ -48,7 +48,7 @@ public class GameServer
             HttpListenerContext c;
             try { c = await _listener.GetContextAsync(); }
             catch (Exception) { return; }
-            _ = Task.Run(() => Answer(c));
+            _ = Task.Run(delegate { Answer(c); });
         }
     }
 

@@ -73,7 +73,7 @@ public class UIPanel : MonoBehaviour
 
 public class UIScrollView : MonoBehaviour
 {
-    public UIPanel panel => GetComponent<UIPanel>();
+    public UIPanel panel { get { return GetComponent<UIPanel>(); } }
 
     // Content back to the top.
     public void ResetPosition()
@@ -99,5 +99,5 @@ public class UIGrid : MonoBehaviour
 
 public static class NGUITools
 {
-    public static GameObject AddChild(GameObject parent, GameObject prefab) => Object.Instantiate(prefab, parent?.transform);
+    public static GameObject AddChild(GameObject parent, GameObject prefab) { return Object.Instantiate(prefab, parent?.transform); }
 }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -17,7 +16,7 @@ namespace UnityEngine
             _text = text;
         }
 
-        public string text => _text;
+        public string text { get { return _text; } }
     }
 
     public static class Resources
@@ -25,7 +24,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, GameObject> _prefabs = new Dictionary<string, GameObject>();
         static readonly Dictionary<string, Type> _types = new Dictionary<string, Type>();
 
-        static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
+        static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
         public static T Load<T>(string path) where T : Object
         {
@@ -80,7 +79,8 @@ namespace UnityEngine
                     Type t = a.GetType(n) ?? a.GetType("UnityEngine." + n);
                     if (t != null && typeof(Component).IsAssignableFrom(t)) return _types[n] = t;
                 }
-                var loaded = new HashSet<string>(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetName().Name));
+                var loaded = new HashSet<string>();
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) loaded.Add(a.GetName().Name);
                 foreach (string dll in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
                     if (!loaded.Contains(Path.GetFileNameWithoutExtension(dll)))
                         try { Assembly.LoadFrom(dll); } catch (Exception) { }

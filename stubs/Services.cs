@@ -7,16 +7,16 @@ public class CrashReportIntegration
 {
     public static CrashReportIntegration Instance { get; } = new CrashReportIntegration();
 
-    public void Initialize() => Debug.Log("CrashReportIntegration.Initialize");
+    public void Initialize() { Debug.Log("CrashReportIntegration.Initialize"); }
 }
 
 public class AnalyticsIntegration
 {
     public static AnalyticsIntegration Instance { get; } = new AnalyticsIntegration();
 
-    public void Initialize() => Debug.Log("AnalyticsIntegration.Initialize");
+    public void Initialize() { Debug.Log("AnalyticsIntegration.Initialize"); }
 
-    public void LogFirstTimeExperience(string step) => Debug.Log("AnalyticsIntegration.LogFirstTimeExperience " + step);
+    public void LogFirstTimeExperience(string step) { Debug.Log("AnalyticsIntegration.LogFirstTimeExperience " + step); }
 }
 
 public class PushHandler

@@ -1,6 +1,5 @@
 // Stand-in for the Spine runtime and spine-unity: an animation state with tracks, and the skeleton component.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Spine
 {
@@ -22,14 +21,14 @@ namespace Spine
 
         readonly SortedDictionary<int, TrackEntry> _tracks = new SortedDictionary<int, TrackEntry>();
 
-        public void ClearTrack(int trackIndex) => _tracks.Remove(trackIndex);
+        public void ClearTrack(int trackIndex) { _tracks.Remove(trackIndex); }
 
-        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) => _tracks[trackIndex] = new TrackEntry(loop);
+        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) { return _tracks[trackIndex] = new TrackEntry(loop); }
 
         // Missing art: each animation completes on the next update; a non-looping one then ends.
         public void Update(float delta)
         {
-            foreach (var kv in _tracks.ToArray())
+            foreach (KeyValuePair<int, TrackEntry> kv in new List<KeyValuePair<int, TrackEntry>>(_tracks))
             {
                 if (!_tracks.TryGetValue(kv.Key, out TrackEntry e) || e != kv.Value) continue;
                 if (!e.loop) _tracks.Remove(kv.Key);
@@ -46,6 +45,6 @@ namespace Spine.Unity
         // Not copied by Instantiate: each copy gets its own.
         [System.NonSerialized] public Spine.AnimationState state = new Spine.AnimationState();
 
-        void Update() => state.Update(UnityEngine.Time.deltaTime);
+        void Update() { state.Update(UnityEngine.Time.deltaTime); }
     }
 }

@@ -19,12 +19,12 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
-        static bool IsNull(Object o) => (object)o == null || o._destroyed;
-        public static bool operator ==(Object a, Object b) => IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b);
-        public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !IsNull(o);
-        public override bool Equals(object o) => ReferenceEquals(this, o);
-        public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
+        static bool IsNull(Object o) { return (object)o == null || o._destroyed; }
+        public static bool operator ==(Object a, Object b) { return IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b); }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public static implicit operator bool(Object o) { return !IsNull(o); }
+        public override bool Equals(object o) { return ReferenceEquals(this, o); }
+        public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
         // Marks for removal at the end of the frame.
         public static void Destroy(Object obj)
@@ -42,7 +42,7 @@ namespace UnityEngine
             g._keep = true;
         }
 
-        public static GameObject Instantiate(GameObject original) => Instantiate(original, null);
+        public static GameObject Instantiate(GameObject original) { return Instantiate(original, null); }
 
         // Deep copy of the tree; references into the original tree point at the copies.
         public static GameObject Instantiate(GameObject original, Transform parent)
@@ -119,10 +119,10 @@ namespace UnityEngine
             if (scene) EngineLoop.AddRoot(this);
         }
 
-        public Transform transform => _transform;
-        public bool activeSelf => _activeSelf;
-        public bool activeInHierarchy => !_destroyed && _activeSelf && (_transform._parent != null ? _transform._parent.gameObject.activeInHierarchy : _scene);
-        internal bool activeChain => _activeSelf && (_transform._parent == null || _transform._parent.gameObject.activeChain);
+        public Transform transform { get { return _transform; } }
+        public bool activeSelf { get { return _activeSelf; } }
+        public bool activeInHierarchy { get { return !_destroyed && _activeSelf && (_transform._parent != null ? _transform._parent.gameObject.activeInHierarchy : _scene); } }
+        internal bool activeChain { get { return _activeSelf && (_transform._parent == null || _transform._parent.gameObject.activeChain); } }
 
         public void SetActive(bool value)
         {
@@ -149,7 +149,7 @@ namespace UnityEngine
             return default;
         }
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component AddComponent(Type type)
         {
@@ -193,12 +193,12 @@ namespace UnityEngine
         internal GameObject _go;
         internal bool _awoken, _started;
 
-        public GameObject gameObject => _go;
-        public Transform transform => _go?.transform;
-        public override string name { get => _go?.name; set => _go.name = value; }
-        public T GetComponent<T>() => _go.GetComponent<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _go.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null) => _go.SendMessage(methodName, value);
+        public GameObject gameObject { get { return _go; } }
+        public Transform transform { get { return _go?.transform; } }
+        public override string name { get { return _go?.name; } set { _go.name = value; } }
+        public T GetComponent<T>() { return _go.GetComponent<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _go.GetComponentsInChildren<T>(includeInactive); }
+        public void SendMessage(string methodName, object value = null) { _go.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -212,7 +212,7 @@ namespace UnityEngine
         {
             MethodInfo m = EngineLoop.Find(GetType(), methodName, 0);
             if (m == null) Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called.");
-            else EngineLoop._invokes.Add((this, m, Time.time + time));
+            else EngineLoop._invokes.Add(new EngineLoop.Invocation { _target = this, _method = m, _due = Time.time + time });
         }
     }
 
@@ -223,16 +223,25 @@ namespace UnityEngine
 
         public Vector3 localScale { get; set; } = Vector3.one;
         public Vector3 localPosition { get; set; }
-        public Transform parent => _parent;
-        public int childCount => _children.Count;
-        public Transform GetChild(int index) => _children[index];
-        public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
+        public Transform parent { get { return _parent; } }
+        public int childCount { get { return _children.Count; } }
+        public Transform GetChild(int index) { return _children[index]; }
+        public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
 
         public Transform Find(string n)
         {
             Transform t = this;
             foreach (string part in n.Split('/'))
-                if ((t = t._children.Find(c => c.name == part)) is null) return null;
+            {
+                Transform next = null;
+                foreach (Transform c in t._children)
+                    if (c.name == part)
+                    {
+                        next = c;
+                        break;
+                    }
+                if ((t = next) is null) return null;
+            }
             return t;
         }
 
@@ -249,16 +258,16 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public static Vector3 zero => new Vector3(0, 0, 0);
-        public static Vector3 one => new Vector3(1, 1, 1);
-        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+        public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
+        public static Vector3 one { get { return new Vector3(1, 1, 1); } }
+        public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
     }
 
     public struct Color
     {
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public static Color white => new Color(1, 1, 1);
+        public static Color white { get { return new Color(1, 1, 1); } }
     }
 
     public sealed class Camera : Behaviour
@@ -290,7 +299,7 @@ namespace UnityEngine
             return true;
         }
 
-        public bool isPlaying => Time.time < _endTime;
+        public bool isPlaying { get { return Time.time < _endTime; } }
     }
 
     public class Time
@@ -307,8 +316,12 @@ namespace UnityEngine
 
         public static string persistentDataPath
         {
-            get => _path ??= Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"))).FullName;
-            set => _path = value;
+            get
+            {
+                if (_path == null) _path = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"))).FullName;
+                return _path;
+            }
+            set { _path = value; }
         }
 
         internal static void Reset()
@@ -354,8 +367,8 @@ namespace UnityEngine
 
     public class Debug
     {
-        public static void Log(object message) => EngineLoop.Write(message);
-        public static void LogError(object message) => EngineLoop.Write(message);
+        public static void Log(object message) { EngineLoop.Write(message); }
+        public static void LogError(object message) { EngineLoop.Write(message); }
     }
 
     // In memory only.
@@ -363,11 +376,11 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 
-        public static string GetString(string key, string defaultValue = "") => _values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-        public static void SetString(string key, string value) => _values[key] = value;
-        public static int GetInt(string key, int defaultValue = 0) => _values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static void SetInt(string key, int value) => _values[key] = value;
-        public static void DeleteAll() => _values.Clear();
+        public static string GetString(string key, string defaultValue = "") { return _values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
+        public static void SetString(string key, string value) { _values[key] = value; }
+        public static int GetInt(string key, int defaultValue = 0) { return _values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
+        public static void SetInt(string key, int value) { _values[key] = value; }
+        public static void DeleteAll() { _values.Clear(); }
     }
 
     // Public fields only, as Unity writes them.
@@ -387,6 +400,6 @@ namespace UnityEngine
                 if (!(info.Properties[i].AttributeProvider is FieldInfo f) || !f.IsPublic || f.IsDefined(typeof(NonSerializedAttribute), false)) info.Properties.RemoveAt(i);
         }
 
-        public static string ToJson(object obj) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), _options);
+        public static string ToJson(object obj) { return obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), _options); }
     }
 }

@@ -22,7 +22,7 @@ namespace UnityEngine
             if (headers != null)
                 foreach (var h in headers)
                     if (!req.Headers.TryAddWithoutValidation(h.Key, h.Value)) req.Content?.Headers.TryAddWithoutValidation(h.Key, h.Value);
-            Task.Run(() => Send(req));
+            Task.Run(delegate { return Send(req); });
         }
 
         async Task Send(HttpRequestMessage req)
@@ -41,9 +41,9 @@ namespace UnityEngine
             _done = true;
         }
 
-        public bool isDone => _done;
-        public string error => _done ? _error : null;
-        public byte[] bytes => _done ? _bytes : new byte[0];
+        public bool isDone { get { return _done; } }
+        public string error { get { return _done ? _error : null; } }
+        public byte[] bytes { get { return _done ? _bytes : new byte[0]; } }
 
         public Texture2D texture
         {
