@@ -11,28 +11,14 @@ namespace UnityEngine
         internal static readonly List<GameObject> _roots = new List<GameObject>();
         internal static readonly List<Object> _pendingDestroy = new List<Object>();
         internal static readonly List<Invocation> _invokes = new List<Invocation>();
-        static readonly Dictionary<MethodKey, MethodInfo> _methods = new Dictionary<MethodKey, MethodInfo>();
+        // By type, name and parameter count.
+        static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
 
         internal class Invocation
         {
             public MonoBehaviour _target;
             public MethodInfo _method;
             public float _due;
-        }
-
-        class MethodKey
-        {
-            public Type _type;
-            public string _name;
-            public int _parameters;
-
-            public override bool Equals(object o)
-            {
-                MethodKey k = o as MethodKey;
-                return k != null && k._type == _type && k._name == _name && k._parameters == _parameters;
-            }
-
-            public override int GetHashCode() { return HashCode.Combine(_type, _name, _parameters); }
         }
 
         // Every Debug.Log line since the last Reset.
@@ -147,7 +133,7 @@ namespace UnityEngine
         // A method by name and parameter count, any visibility, on the type or its bases.
         internal static MethodInfo Find(Type type, string name, int parameters)
         {
-            var key = new MethodKey { _type = type, _name = name, _parameters = parameters };
+            string key = type.AssemblyQualifiedName + ":" + name + ":" + parameters;
             if (_methods.TryGetValue(key, out MethodInfo m)) return m;
             for (Type t = type; t != null && m == null; t = t.BaseType)
                 foreach (MethodInfo x in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
