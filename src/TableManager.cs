@@ -23,9 +23,9 @@ public class TableManager
 
 	public int _lastCharacterJobGrade;
 
-	private List<DesignCharacterGacha> _gachaList = Load<DesignCharacterGacha>("CharacterGacha");
 	private Dictionary<int, List<DesignCharacterGachaGroup>> _gachaGroup = new Dictionary<int, List<DesignCharacterGachaGroup>>();
 	// Rows by their key fields' values, joined by Key.
+	private Dictionary<string, DesignCharacterGacha> _gacha = Index(Load<DesignCharacterGacha>("CharacterGacha"), "_index");
 	private Dictionary<string, DesignCharacter> _character = Index(Load<DesignCharacter>("Character"), "_index");
 	private Dictionary<string, DesignCharacterJob> _characterJob = Index(Load<DesignCharacterJob>("CharacterJob"), "_index");
 	private Dictionary<string, DesignCharacterJobGrade> _characterJobGrade = Index(Load<DesignCharacterJobGrade>("CharacterJobGrade"), "_jobGrade", "_step");
@@ -90,17 +90,7 @@ public class TableManager
 
 	public DesignCharacterJob GetDesignCharacterJob(int job) { return _characterJob.GetValueOrDefault(Key(job)); }
 
-	public DesignCharacterGacha GetDesignGatcha(int gachaId)
-	{
-		foreach (DesignCharacterGacha row in _gachaList)
-		{
-			if (row._index == gachaId)
-			{
-				return row;
-			}
-		}
-		return null;
-	}
+	public DesignCharacterGacha GetDesignGatcha(int gachaId) { return _gacha.GetValueOrDefault(Key(gachaId)); }
 
 	public DesignCharacterGrade GetDesignCharacterGrade(int grade) { return _characterGrade.GetValueOrDefault(Key(grade)); }
 
