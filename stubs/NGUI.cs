@@ -48,13 +48,8 @@ public class EventDelegate
 
     public static EventDelegate Set(List<EventDelegate> list, Callback callback)
     {
+        EventDelegate d = new EventDelegate(callback);
         list.Clear();
-        return Add(list, callback);
-    }
-
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
-    {
-        var d = new EventDelegate(callback);
         list.Add(d);
         return d;
     }
