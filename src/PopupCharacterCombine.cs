@@ -124,8 +124,9 @@ public class PopupCharacterCombine : PopupBase
 
 
         // The first material fixes the job grade; only the needed number of slots stays visible,
-        // e.g. _needSlot 5 shows cards 0 to 4 and hides 5 to 7.
-        if (materialJobGrade == 0)
+        // e.g. _needSlot 5 shows cards 0 to 4 and hides 5 to 7. A job grade with no combine rule
+        // keeps every slot, and the check above refuses a second pick.
+        if (materialJobGrade == 0 && TableManager.Instance.GetCharacterCombine(designData._jobGrade) != null)
         {
             material_ = TableManager.Instance.GetCharacterCombine(designData._jobGrade);
             _listScript.SetSelectedCount(material_._needSlot);
@@ -372,6 +373,7 @@ public class PopupCharacterCombine : PopupBase
                     Global.Instance.GetInventory().isCharacterWatchHouseExplore(card._data._idx) || Global.Instance.GetInventory().isCharacterSanctum(card._data._idx))
 				{
 					InstanceMsg.Instance.AddMsg(TableManager.String(53527), InstanceMsg.Position.Center);
+					MsgBox.Instance.Close(popupObj);
 					return;
 				}
 			}

@@ -8,6 +8,7 @@ public class PopupCharacterGet : PopupBase
 {
     private BaseObject _curBaseObject;
     private int _jobGrade = -1;
+    private bool _isEffectShow = true;
     /// <summary>
     /// The queue is static, so it lives across popup instances; each one shows entry 0 and removes
     /// it on Close.
@@ -17,9 +18,14 @@ public class PopupCharacterGet : PopupBase
     public void InitPopup(List<BaseObject> resultList, bool isEffectShow = true)
     {
         // Results are appended to the current queue, so a call made while results are still
-        // pending adds to them.
+        // pending adds to them; the popup showing entry 0 goes on to them and this one closes.
+        bool isShowing = 0 < _resultList.Count;
         _resultList.AddRange(resultList);
-        if (0 < _resultList.Count)
+        if (isShowing)
+        {
+            PopupManager.Instance.Close(gameObject);
+        }
+        else if (0 < _resultList.Count)
         {
             InitPopup(_resultList[0], isEffectShow);
         }
@@ -29,6 +35,7 @@ public class PopupCharacterGet : PopupBase
     private void InitPopup(BaseObject data, bool isEffectShow = true)
     {
         _curBaseObject = data;
+        _isEffectShow = isEffectShow;
         // 캐릭터
         if (_curBaseObject is Character)
         {
@@ -137,7 +144,7 @@ public class PopupCharacterGet : PopupBase
             if(0 < _resultList.Count)
             {
                 PopupCharacterGet script = PopupManager.Instance.Show<PopupCharacterGet>(PopupManager.PopupType.CharacterGet, Define.PopupAnimation.None, false);
-                script.InitPopup(_resultList[0]);
+                script.InitPopup(_resultList[0], _isEffectShow);
             }
 
             // 10뽑 완료창

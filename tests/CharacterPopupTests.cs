@@ -96,6 +96,20 @@ public class CharacterPopupTests : EngineTest
 	}
 
 	[Fact]
+	public void CombineTakesOneMaterialOfAGradeWithoutRule()
+	{
+		Ch(1, 1004);
+		Ch(2, 1004);
+		PopupCharacterCombine popup = Combine();
+		Pick(popup, 0);
+		Pick(popup, 1);
+		Assert.Equal("10000000", Slots(popup));
+		Assert.Equal("", Label(popup, "Material/Percent"));
+		Click(popup, "Combine");
+		Assert.Equal(S(53600), Box());
+	}
+
+	[Fact]
 	public void CombineChecksCountAndEquipment()
 	{
 		StartServer();
