@@ -164,7 +164,7 @@ public abstract class AliveObject : BaseObject
             // zero times.
             this._buffList.TryGetValue(type, out curBuffList);
         }
-        bool isCheckHref = true;
+        bool isCheckMaxValue = true;
         
 
         FightFunctionBuff.Data maxValueBuff1 = null;
@@ -222,7 +222,7 @@ public abstract class AliveObject : BaseObject
         // Only one effect of a type counts: the strongest candidate wins. Because the test is a
         // strict >, the earliest effect in the list wins a tie. For example, candidates with 10,
         // 25 and 25 give only the first 25.
-        if (isCheckHref == true)
+        if (isCheckMaxValue == true)
         {
             FightFunctionBuff.Data maxValueBuff2 = null;
             for (int i = 0; i < tempBuffList.Count; i++)
@@ -248,19 +248,19 @@ public abstract class AliveObject : BaseObject
                 }
             }
 
-            bool isExistSkillForHref = false;
+            bool isExistMaxValueBuff = false;
             if (maxValueBuff2 != null)
             {
                 // A firing interval effect counts only if it is also the strongest live effect
                 // overall. If a stronger effect is waiting for its tick, this type yields nothing
                 // now.
                 if (maxValueBuff2._isInterval == true)
-                    isExistSkillForHref = (maxValueBuff1 == maxValueBuff2);
+                    isExistMaxValueBuff = (maxValueBuff1 == maxValueBuff2);
                 else
-                    isExistSkillForHref = true;
+                    isExistMaxValueBuff = true;
             }
             tempBuffList.Clear();
-            if (isExistSkillForHref == true)
+            if (isExistMaxValueBuff == true)
             {
                 tempBuffList.Add(maxValueBuff2);
             }
@@ -309,16 +309,10 @@ public abstract class AliveObject : BaseObject
             else if (slot == 2)
             {
                 // Slot 2 values always apply, with no roll, even for dodge types.
-                bool isHit = false;
-                isHit = true;
-
-                if (isHit == true)
-                {
-                    actionObject = buff._owner;
-                    buffList.Add(buff._value2);
-                    if (activeFightFunctionList != null)
-                        activeFightFunctionList.Add(buff._fightFunctionId);
-                }
+                actionObject = buff._owner;
+                buffList.Add(buff._value2);
+                if (activeFightFunctionList != null)
+                    activeFightFunctionList.Add(buff._fightFunctionId);
             }
         }
 
@@ -365,12 +359,12 @@ public abstract class AliveObject : BaseObject
         {
             this._deBuffList.TryGetValue(type, out curBuffList);
         }
-        bool isCheckHref = true;
+        bool isCheckMaxValue = true;
         // Bleed, poison, frame and darkness stack. Every applicable effect of these types returns
         // a value, so several sources can all deal damage in the same step.
         if (type == FightFunctionDeBuff.eType.bleed || type == FightFunctionDeBuff.eType.poison || type == FightFunctionDeBuff.eType.frame || type == FightFunctionDeBuff.eType.darkness)
         {
-            isCheckHref = false;
+            isCheckMaxValue = false;
         }
 
         FightFunctionDeBuff.Data maxValueBuff1 = null;
@@ -416,7 +410,7 @@ public abstract class AliveObject : BaseObject
             }
         }
 
-        if (isCheckHref == true)
+        if (isCheckMaxValue == true)
         {
             FightFunctionDeBuff.Data maxValueBuff2 = null;
             for (int i = 0; i < tempBuffList.Count; i++)
@@ -442,16 +436,16 @@ public abstract class AliveObject : BaseObject
                 }
             }
 
-            bool isExistSkillForHref = false;
+            bool isExistMaxValueBuff = false;
             if (maxValueBuff2 != null)
             {
                 if (maxValueBuff2._isInterval == true)
-                    isExistSkillForHref = (maxValueBuff1 == maxValueBuff2);
+                    isExistMaxValueBuff = (maxValueBuff1 == maxValueBuff2);
                 else
-                    isExistSkillForHref = true;
+                    isExistMaxValueBuff = true;
             }
             tempBuffList.Clear();
-            if (isExistSkillForHref == true)
+            if (isExistMaxValueBuff == true)
             {
                 tempBuffList.Add(maxValueBuff2);
             }
