@@ -30,13 +30,10 @@ public class PopupCharacterCombine : PopupBase
 
         GameObject objectCard = ResManager.GetObject("Prefab/Object/", "Prefab_CharacterCard");
 
-        // Truncating 4.005 gives 4 cards per row; with the cloned second row that makes 8,
-        // matching _materialMaxCount.
-        int iCount = (int)System.Math.Truncate(4.005);
-        for (int i = 0; i < iCount; ++i)
+        // Half of the slots go in the first row; the cloned second row holds the other half.
+        for (int i = 0; i < _materialMaxCount / 2; ++i)
         {
-            GameObject card = NGUITools.AddChild(material_1, objectCard);
-            CharacterCard component = card.GetComponent<CharacterCard>();
+            NGUITools.AddChild(material_1, objectCard);
         }
 
         // The second row is cloned after the first row is filled, so it carries its own 4 cards;
@@ -63,7 +60,7 @@ public class PopupCharacterCombine : PopupBase
         _listScript._toolTipScript = _characterToolTip;
         // The list gets the popup's panel depth added next, so it draws above the popup; the
         // tooltip depth is then raised by the result.
-        _listScript.init(BaseCard.CardType.Character_Combine_SelectItem, 5, 8, SelectCharacter, true, 0, 0, 0, 0);
+        _listScript.init(BaseCard.CardType.Character_Combine_SelectItem, 5, _materialMaxCount, SelectCharacter, true, 0, 0, 0, 0);
 
         UIPanel panel = gameObject.GetComponent<UIPanel>();
         _listScript.getScrollView().panel.depth = panel.depth + _listScript.getScrollView().panel.depth;
