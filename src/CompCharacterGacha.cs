@@ -55,19 +55,19 @@ public class CompCharacterGacha : UnityEngine.MonoBehaviour
 		// Both times are read on a UTC+9 clock, so the epoch-based buy time is treated as already
 		// shifted by nine hours; changing either side alone skews the cooldown by that amount.
 		System.DateTime now = System.DateTime.UtcNow.AddHours(9.0);
-		System.DateTime buyTime = new System.DateTime(1970, 1, 1).AddMilliseconds((double)this._freeTimeData._buyTime);
+		System.DateTime buyTime = new System.DateTime(1970, 1, 1).AddMilliseconds(this._freeTimeData._buyTime);
 		System.TimeSpan timeSpan = now - buyTime;
 		int coolTime = this._data._freeSaleCoolTime;
 		// The base cooldown is adjusted by union level before comparison, so the displayed wait
 		// and the check in GachaCheck use the same effective value.
 		coolTime = UnionManager.CalcUnionValue(coolTime, DesignUnionLevel.FunctionType.Free_Gacha_Time, 0);
-		if (timeSpan.TotalSeconds >= (double)coolTime)
+		if (timeSpan.TotalSeconds >= coolTime)
 		{
 			return;
 		}
 		// Remaining seconds, truncated to whole seconds; e.g. a 3600 s cooldown bought 600.7 s ago
 		// leaves 3000.
-		this._freeGachaCoolTime = (float)(coolTime - (int)timeSpan.TotalSeconds);
+		this._freeGachaCoolTime = coolTime - (int)timeSpan.TotalSeconds;
 	}
 
 	private void UpdateState()
@@ -153,11 +153,11 @@ public class CompCharacterGacha : UnityEngine.MonoBehaviour
 			if (this._freeTimeData != null)
 			{
 				System.DateTime now = System.DateTime.UtcNow.AddHours(9.0);
-				System.DateTime buyTime = new System.DateTime(1970, 1, 1).AddMilliseconds((double)this._freeTimeData._buyTime);
+				System.DateTime buyTime = new System.DateTime(1970, 1, 1).AddMilliseconds(this._freeTimeData._buyTime);
 				System.TimeSpan timeSpan = now - buyTime;
 				int coolTime = this._data._freeSaleCoolTime;
 				coolTime = UnionManager.CalcUnionValue(coolTime, DesignUnionLevel.FunctionType.Free_Gacha_Time, 0);
-				if (timeSpan.TotalSeconds >= (double)coolTime)
+				if (timeSpan.TotalSeconds >= coolTime)
 				{
 					return true;
 				}
@@ -179,7 +179,7 @@ public class CompCharacterGacha : UnityEngine.MonoBehaviour
 			// Types other than 1 pay from paid and event cash combined.
 			money = Global.Instance._GameData._cash + Global.Instance._GameData._eventCash;
 		}
-		if (money < (long)price)
+		if (money < price)
 		{
 			if (this._data._saleType == 1)
 			{

@@ -102,15 +102,15 @@ public class CompCharacterGatchaButton : UnityEngine.MonoBehaviour
 		// Same UTC+9 comparison as the cooldown check in GachaCheck; both must use the same
 		// offset.
 		System.DateTime now = System.DateTime.UtcNow.AddHours(9.0);
-		System.DateTime buyTime = new System.DateTime(1970, 1, 1).AddMilliseconds((double)this._freeTimeData._buyTime);
+		System.DateTime buyTime = new System.DateTime(1970, 1, 1).AddMilliseconds(this._freeTimeData._buyTime);
 		System.TimeSpan timeSpan = now - buyTime;
 		int coolTime = this._data._freeSaleCoolTime;
 		coolTime = UnionManager.CalcUnionValue(coolTime, DesignUnionLevel.FunctionType.Free_Gacha_Time, 0);
-		if (timeSpan.TotalSeconds >= (double)coolTime)
+		if (timeSpan.TotalSeconds >= coolTime)
 		{
 			return;
 		}
-		this._freeGachaCoolTime = (float)(coolTime - (int)timeSpan.TotalSeconds);
+		this._freeGachaCoolTime = coolTime - (int)timeSpan.TotalSeconds;
 	}
 
 	private void UpdateState()
@@ -175,11 +175,11 @@ public class CompCharacterGatchaButton : UnityEngine.MonoBehaviour
 			if (this._freeTimeData != null)
 			{
 				System.DateTime now = System.DateTime.UtcNow.AddHours(9.0);
-				System.DateTime buyTime = new System.DateTime(1970, 1, 1).AddMilliseconds((double)this._freeTimeData._buyTime);
+				System.DateTime buyTime = new System.DateTime(1970, 1, 1).AddMilliseconds(this._freeTimeData._buyTime);
 				System.TimeSpan timeSpan = now - buyTime;
 				int coolTime = this._data._freeSaleCoolTime;
 				coolTime = UnionManager.CalcUnionValue(coolTime, DesignUnionLevel.FunctionType.Free_Gacha_Time, 0);
-				if (timeSpan.TotalSeconds >= (double)coolTime)
+				if (timeSpan.TotalSeconds >= coolTime)
 				{
 					return true;
 				}
@@ -201,7 +201,7 @@ public class CompCharacterGatchaButton : UnityEngine.MonoBehaviour
 			// Non-gold types are paid from paid and event cash together.
 			money = Global.Instance._GameData._cash + Global.Instance._GameData._eventCash;
 		}
-		if (money < (long)price)
+		if (money < price)
 		{
 			if (this._data._saleType == 1)
 			{

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Runtime.InteropServices.ComTypes;
 
 /// <summary>
 /// 캐릭터 가차 구매 확인 팝업
@@ -83,20 +82,20 @@ public class PopupShopGatchaConfirm : PopupBase {
             GetGatchaBuyCountData data = Global.Instance.GetInventory().GetGatchaBuyCount(_designCharacterGatcha._index);            
             // Remaining purchases. With no buy-count record the full limit is available. For
             // example, a limit of 5 with 3 bought leaves 2.
-            int _limit = _designCharacterGatcha._limitCount;
+            int remainCount = _designCharacterGatcha._limitCount;
             if (data != null)
             {
-                _limit = _designCharacterGatcha._limitCount - data._buyCount;
+                remainCount = _designCharacterGatcha._limitCount - data._buyCount;
             }
 
             //0 일경우
-            if (_limit == 0)
+            if (remainCount == 0)
             {
                 _limitLabel.text = TableManager.String(60944);
             }
             else
             {
-                _limitLabel.text = string.Format(TableManager.String(60943), _limit);
+                _limitLabel.text = string.Format(TableManager.String(60943), remainCount);
             }
         }
         else

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Runtime.InteropServices.ComTypes;
 using System.Collections.Generic;
 
 /// <summary>
@@ -154,24 +153,24 @@ public class PopupShopGatchaProbability : PopupBase
         // The percentage is truncated to three decimals. For example, weight 7 of 300 gives
         // 0.023333 × 100000 = 2333.3, truncated to 2333, then divided by 1000 to give 2.333. A
         // grade with no weight shows "-", so an empty pool never divides by zero.
-        label.text = (1 > normalSeedSumList[1]) ? "-" : string.Format(TableManager.String(60938), (System.Math.Truncate(((double)(normalSeedSumList[1]) / (double)normalCharSeedSum) * 100000) / 1000));
+        label.text = (1 > normalSeedSumList[1]) ? "-" : string.Format(TableManager.String(60938), System.Math.Truncate((double)normalSeedSumList[1] / normalCharSeedSum * 100000) / 1000);
         label = tTransform.Find("ExpertNormal").GetComponent<UILabel>();
-        label.text = (1 > normalSeedSumList[2]) ? "-" : string.Format(TableManager.String(60938), (System.Math.Truncate(((double)(normalSeedSumList[2]) / (double)normalCharSeedSum) * 100000) / 1000));
+        label.text = (1 > normalSeedSumList[2]) ? "-" : string.Format(TableManager.String(60938), System.Math.Truncate((double)normalSeedSumList[2] / normalCharSeedSum * 100000) / 1000);
         label = tTransform.Find("EliteNormal").GetComponent<UILabel>();
-        label.text = (1 > normalSeedSumList[3]) ? "-" : string.Format(TableManager.String(60938), (System.Math.Truncate(((double)(normalSeedSumList[3]) / (double)normalCharSeedSum) * 100000) / 1000));
+        label.text = (1 > normalSeedSumList[3]) ? "-" : string.Format(TableManager.String(60938), System.Math.Truncate((double)normalSeedSumList[3] / normalCharSeedSum * 100000) / 1000);
         label = tTransform.Find("MasterNormal").GetComponent<UILabel>();
-        label.text = (1 > normalSeedSumList[4]) ? "-" : string.Format(TableManager.String(60938), (System.Math.Truncate(((double)(normalSeedSumList[4]) / (double)normalCharSeedSum) * 100000) / 1000));
+        label.text = (1 > normalSeedSumList[4]) ? "-" : string.Format(TableManager.String(60938), System.Math.Truncate((double)normalSeedSumList[4] / normalCharSeedSum * 100000) / 1000);
 
         tTransform = this.transform.Find("RankProbability");
         tTransform = tTransform.Find("LastSlot");
         label = tTransform.Find("NoviceLast").GetComponent<UILabel>();
-        label.text = (1 > lastSeedSumList[1]) ? "-" : string.Format(TableManager.String(60938), (System.Math.Truncate(((double)(lastSeedSumList[1]) / (double)lastCharSeedSum) * 100000) / 1000));
+        label.text = (1 > lastSeedSumList[1]) ? "-" : string.Format(TableManager.String(60938), System.Math.Truncate((double)lastSeedSumList[1] / lastCharSeedSum * 100000) / 1000);
         label = tTransform.Find("ExpertLast").GetComponent<UILabel>();
-        label.text = (1 > lastSeedSumList[2]) ? "-" : string.Format(TableManager.String(60938), (System.Math.Truncate(((double)(lastSeedSumList[2]) / (double)lastCharSeedSum) * 100000) / 1000));
+        label.text = (1 > lastSeedSumList[2]) ? "-" : string.Format(TableManager.String(60938), System.Math.Truncate((double)lastSeedSumList[2] / lastCharSeedSum * 100000) / 1000);
         label = tTransform.Find("EliteLast").GetComponent<UILabel>();
-        label.text = (1 > lastSeedSumList[3]) ? "-" : string.Format(TableManager.String(60938), (System.Math.Truncate(((double)(lastSeedSumList[3]) / (double)lastCharSeedSum) * 100000) / 1000));
+        label.text = (1 > lastSeedSumList[3]) ? "-" : string.Format(TableManager.String(60938), System.Math.Truncate((double)lastSeedSumList[3] / lastCharSeedSum * 100000) / 1000);
         label = tTransform.Find("MasterLast").GetComponent<UILabel>();
-        label.text = (1 > lastSeedSumList[4]) ? "-" : string.Format(TableManager.String(60938), (System.Math.Truncate(((double)(lastSeedSumList[4]) / (double)lastCharSeedSum) * 100000) / 1000));
+        label.text = (1 > lastSeedSumList[4]) ? "-" : string.Format(TableManager.String(60938), System.Math.Truncate((double)lastSeedSumList[4] / lastCharSeedSum * 100000) / 1000);
 
         //뽑기 가능 캐릭터 가차 확률표 만들기
         UIScrollView tScrollView = transform.Find("CharacterProbability").Find("ScrollView").GetComponent<UIScrollView>();
@@ -193,9 +192,9 @@ public class PopupShopGatchaProbability : PopupBase
             label = tObj.transform.Find("NormalSlotLabel").GetComponent<UILabel>();
             // Each character's share is taken against its own pool's total. A character that
             // appears in only one pool shows "-" for the other slot.
-            label.text = (1 > st.Value._seed) ? "-" : string.Format(TableManager.String(60911), (System.Math.Truncate(((double)(st.Value._seed) / (double)normalCharSeedSum) * 100000) / 1000));
+            label.text = (1 > st.Value._seed) ? "-" : string.Format(TableManager.String(60911), System.Math.Truncate((double)st.Value._seed / normalCharSeedSum * 100000) / 1000);
             label = tObj.transform.Find("LastSlotLabel").GetComponent<UILabel>();
-            label.text = (1 > st.Value._lastSeed) ? "-" : string.Format(TableManager.String(60912), (System.Math.Truncate(((double)(st.Value._lastSeed) / (double)lastCharSeedSum) * 100000) / 1000));
+            label.text = (1 > st.Value._lastSeed) ? "-" : string.Format(TableManager.String(60912), System.Math.Truncate((double)st.Value._lastSeed / lastCharSeedSum * 100000) / 1000);
         }
 
         // The grid is repositioned after all the rows are added, and the scroll view is then reset
